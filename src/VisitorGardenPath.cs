@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class VisitorGardenPath : MonoBehaviour {
+	public GameObject Parent;
+	private GameObject Prefab;
+	public static int random = 1;
+	public int[] levelRequired;
+	public int[] islandRequired;
+
+	public void Create () {
+
+		if(Prefab == null)
+		{
+			Prefab = NGUITools.AddChild( Parent, Resources.Load ("Garden/Path/Path_" + random) as GameObject);
+		}
+	}
+
+	public void Destroy () {
+		NGUITools.Destroy(Prefab);
+
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class VisitorHomeGround : MonoBehaviour {
+	public GameObject Parent;
+	private GameObject Prefab;
+	public static int random = 1;
+	public int[] levelRequired;
+	public int[] islandRequired;
+
+	/// <summary>
+	/// Builds only once until Destroy; random picks the Ground_ prefab.
+	/// </summary>
+	public void Create () {
+		if(Prefab == null)
+		{
+			Prefab = NGUITools.AddChild( Parent, Resources.Load ("Home/Ground/Ground_" + random) as GameObject);
+		}
+	}
+
+	public void Destroy () {
+		NGUITools.Destroy(Prefab);
+		
+	}
+}

@@ -202,6 +202,18 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>The script's Update as a delegate, found once.</summary>
+		static Action UpdateOf(MonoBehaviour mb)
+		{
+			if (!mb.updateFound)
+			{
+				mb.updateFound = true;
+				MethodInfo m = FindMethod(mb.GetType(), "Update", 0);
+				if (m != null && !m.IsStatic && m.GetParameters().Length == 0 && m.ReturnType == typeof(void)) mb.update = (Action)m.CreateDelegate(typeof(Action), mb);
+			}
+			return mb.update;
+		}
+
 		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
 		{
 			if (FindMethod(mb.GetType(), method, 0) == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + method + " couldn't be called."); return; }
@@ -276,7 +288,7 @@ namespace UnityEngine
 			if (dt > 0f)
 			{
 				foreach (MonoBehaviour mb in behaviours.ToArray())
-					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update");
+					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) UpdateOf(mb)?.Invoke();
 			}
 			foreach (Invocation inv in invokes.Where(i => i.at <= Time.time + 1e-5f).OrderBy(i => i.at).ToArray())
 			{

@@ -53,16 +53,16 @@ public class LevelManager : MonoBehaviour {
 			// steps 100 and 300 and progress 150 it is 50 / 200 = 0.25. levelStep needs at least
 			// 102 entries, because levels 100 and up all use steps 100 and 101.
 			levelToReach = (float) Mathf.Abs (levelProgress - levelStep [currentLevel]) / (float) (levelStep [currentLevel + 1] - levelStep [currentLevel]);
-			// Progress already past the level's step at load means a level-up was pending when the
-			// game closed.
-			if (levelProgress > levelStep [currentLevel]) {
+			// Progress already past the next level's step at load means a level-up was pending when
+			// the game closed.
+			if (levelProgress > levelStep [currentLevel + 1]) {
 				isWaitingLevelUp = true;
 			}
 		} 
 		else 
 		{
 			levelToReach = (float) Mathf.Abs (levelProgress - levelStep [100]) / (float) (levelStep [100 + 1] - levelStep [100]);
-			if (levelProgress > levelStep [100]) {
+			if (levelProgress > levelStep [101]) {
 				isWaitingLevelUp = true;
 			}
 		}
@@ -411,6 +411,7 @@ public class LevelManager : MonoBehaviour {
 		Sound.sound.Bonus ();
 		Loader.loader.diamondsAdd = levelBonusDiamond;
 		Loader.loader.DiamondsImmediate ();
+		levelBonusDiamond = 0;
 		PlayerPrefs.SetInt ("Level_Diamonds_Bonus", 0);
 	}
 }

@@ -57,6 +57,7 @@ public class TravelManager : MonoBehaviour
 		}
 		else
 		{
+			travelCount = 0;
 			travelPrice.text = Localization.Get("Gratuit");
 		}
 

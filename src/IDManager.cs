@@ -208,7 +208,7 @@ public class IDManager : MonoBehaviour
 		// points at another object.
 		idManager = idManagerGO;
 		// Reconnects on launch only if the player was connected last session.
-		if (PlayerPrefs.GetInt("IsConnected") == 1)
+		if (PlayerPrefs.GetInt("IsConnected") == 2)
 		{
 			Connect();
 		}

@@ -90,11 +90,13 @@ public class FirstRunTests : IDisposable
 			"call TutoManager.DisableTutoCaresse", "wait 4.1", "call TutoManager.DisableTutoHouse", "wait 1.1", "call TutoManager.DisableTutoEat", "wait 2.6",
 			"call TutoManager.DisableTutoTeeth", "call TutoManager.DisableTutoBrush", "call TutoManager.DisableTutoTeethQuit", "wait 0.6",
 			"call TutoManager.EnableTutoSpongeBath", "wait 1.1", "call TutoManager.DisableTutoSpongeBath", "wait 1.8", "call TutoManager.DisableTutoShowerBath", "wait 2.1",
-			"call TutoManager.EnableTutoLight", "wait 2.1", "call TutoManager.DisableTutoLight", "wait 5.1" })
+			"call TutoManager.EnableTutoLight", "wait 2.1", "call TutoManager.DisableTutoLight", "wait 10" })
 			TestGame.Run(c);
 		Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
 		Assert.Contains("isTutoEnable = False", TestGame.Run("show TutoManager"));
 		Assert.Equal(211, PlayerPrefs.GetInt("BarLevel"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+		Assert.True(TutoManager.tuto.TutoMenus[0].activeSelf);
 		Assert.Equal(0.5f, Value("BarManager", "foodNow"), 2);
 		Assert.Contains("TutoBath_Complete", Analytics.events);
 	}

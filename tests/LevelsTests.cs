@@ -29,9 +29,9 @@ public class LevelsTests
 	[Fact]
 	public void XpWithBoostLevelsUpAndPaysCoinsAndStickers()
 	{
-		Start(("Level", 2), ("BarLevel", 1195), ("Coins", 10), ("Character_BarJoy", 0.5f), ("Level_Boost", 60f));
+		Start(("Level", 2), ("BarLevel", 595), ("Coins", 10), ("Character_BarJoy", 0.5f), ("Level_Boost", 60f));
 		GainXp();
-		Assert.Equal(1195 + 8, Pref("BarLevel"));
+		Assert.Equal(595 + 8, Pref("BarLevel"));
 		Assert.Equal(3, Pref("Level"));
 		Assert.Equal(10 + 130, Pref("Coins"));
 		Assert.Equal(5, Pref("Stickers_Won"));
@@ -41,7 +41,7 @@ public class LevelsTests
 	[Fact]
 	public void LevelTenGrowsThePetGivesATicketAndItsGiftOnlyItsDiamonds()
 	{
-		Start(("Level", 9), ("BarLevel", 10996), ("Level_Diamonds_Bonus", 5), ("Character_Grow", 2), ("Character_BarJoy", 0.5f));
+		Start(("Level", 9), ("BarLevel", 8996), ("Level_Diamonds_Bonus", 5), ("Character_Grow", 2), ("Character_BarJoy", 0.5f));
 		TestGame.Run("call LevelManager.OpenGift");
 		Assert.Equal(55, Pref("Diamonds"));
 		GainXp();
@@ -187,7 +187,7 @@ public class LevelsTests
 	[Fact]
 	public void TheSpecialOfferOpensOnAnEvenBonusDayAndCountsDown()
 	{
-		Start(("Bonus", 4), ("Special_Offer_Timer", 1800), ("Level", 4), ("BarLevel", 2100), ("Time_Day", TestGame.Ago(86400)));
+		Start(("Bonus", 4), ("Special_Offer_Timer", 1800), ("Level", 4), ("BarLevel", 1900), ("Time_Day", TestGame.Ago(86400)));
 		TestGame.Run("wait 3");
 		Assert.Equal(1, Pref("Special_Offer"));
 		Assert.StartsWith("29:5", TestGame.Get<IDManager>().offerTimer.text);

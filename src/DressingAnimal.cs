@@ -56,8 +56,7 @@ public class DressingAnimal : MonoBehaviour
 		animalHatsInit = PlayerPrefs.GetInt("Animal_HatsInit");
 		animalCollarsInit = PlayerPrefs.GetInt("Animal_CollarsInit");
 		animalGlassesInit = PlayerPrefs.GetInt("Animal_GlassesInit");
-		// Reads the skin for whichever pet is active at Start. Switching pets does not reload this
-		// value.
+		// Reads the skin for whichever pet is active at Start; Change reads it again for a new pet.
 		animalSkinsInit = PlayerPrefs.GetInt("Animal_"+AnimalManager.animalManager.animalOrder+"SkinsInit");
 	}
 
@@ -69,6 +68,7 @@ public class DressingAnimal : MonoBehaviour
 	{
 		// Only "_Skin" is cleared here. "_MainTex" is overwritten in Create.
 		skins.SetTexture("_Skin", null);
+		animalSkinsInit = PlayerPrefs.GetInt("Animal_"+AnimalManager.animalManager.animalOrder+"SkinsInit");
 		
 		if (animalCollarsPrefab != null)
 		{

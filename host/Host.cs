@@ -1,6 +1,6 @@
 // The start: a console program that does Unity's part and no more. It loads _Main, runs the
 // engine loop, prints Debug.Log, keeps PlayerPrefs in a file and reads one command a line:
-//   call Type.Method [args]   what a button or an engine/NGUI event does
+//   call Type.Method [args]   what a button or an engine/NGUI event does (Type[N]: the N-th instance)
 //   wait SECONDS              advances the simulated clock
 //   prefs [KEY ...]           prints PlayerPrefs
 //   show Type                 that script's labels, objects and values
@@ -87,9 +87,12 @@ public static class Host
 		return output;
 	}
 
-	/// <summary>The scene's instance of a script, an active one first.</summary>
-	public static MonoBehaviour Find(string type) =>
-		Engine.Behaviours.Where(b => b.GetType().Name == type).OrderBy(b => b.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+	/// <summary>The scene's instance of a script, an active one first; "Type[N]" is the N-th of them.</summary>
+	public static MonoBehaviour Find(string type)
+	{
+		string[] p = type.TrimEnd(']').Split('[');
+		return Engine.Behaviours.Where(b => b.GetType().Name == p[0]).OrderBy(b => b.gameObject.activeInHierarchy ? 0 : 1).Skip(p.Length > 1 ? int.Parse(p[1]) : 0).FirstOrDefault();
+	}
 
 	static void Call(string text)
 	{
@@ -97,7 +100,7 @@ public static class Host
 		int dot = parts[0].LastIndexOf('.');
 		string typeName = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1);
 		string[] args = parts.Skip(1).ToArray();
-		Type type = SceneManager.FindType(typeName);
+		Type type = SceneManager.FindType(typeName.Split('[')[0]);
 		MethodInfo m = Engine.FindMethod(type, method, args.Length) ?? throw new ArgumentException("no method " + parts[0]);
 		MonoBehaviour target = m.IsStatic ? null : Find(typeName) ?? throw new ArgumentException("no " + typeName + " in the scene");
 		ParameterInfo[] ps = m.GetParameters();

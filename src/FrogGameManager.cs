@@ -19,7 +19,7 @@ public class FrogGameManager : MonoBehaviour {
     int pointToNext;
     int pointToPrev;
     /// <summary>
-    /// Starts at 9 and indexes heart, so heart needs at least 10 entries.
+    /// Starts at 9 and is decremented before it indexes heart, so heart needs 9 entries.
     /// </summary>
     int wrong = 9;
 
@@ -54,7 +54,9 @@ public class FrogGameManager : MonoBehaviour {
 
     public void Restart()
     {
+        Continue();
         Reset();
+        isPreparing = true;
         GoNext();
 
     }

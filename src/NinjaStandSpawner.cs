@@ -52,11 +52,10 @@ public class NinjaStandSpawner : MonoBehaviour {
         coin = null;
         landed.transform.DOMoveX(target, moveDuration, false);
 
-        // Reset reads startPos as the stand's centre, so the pivot stays on the same edge.
+        // NinjaRotator.Reset reads startPos as the stand's centre, so the pivot stays on the same edge.
         Vector3 start = rotator.startPos.position;
         rotator.startPos.position = new Vector3(target, start.y, start.z);
         rotator.stand = landed;
-        rotator.Reset();
 
         nextStand = Spawn(-shift);
     }
@@ -82,25 +81,17 @@ public class NinjaStandSpawner : MonoBehaviour {
             Vector3 scale = child.localScale;
             child.localScale = new Vector3(scale.x * width / prefabWidth, scale.y, scale.z);
         }
-        Slide(next, x);
+        next.transform.DOMoveX(x, moveDuration, false);
 
-        if (coins != null && Random.value < coinChance)
+        if (Random.value < coinChance)
         {
             float coinX = edge + gap * Random.Range(0.3f, 0.7f);
             coin = Instantiate(coins);
             coin.name = "Coins";
             coin.transform.position = new Vector3(coinX + offset, rotator.transform.position.y + coinHeight, current.z);
-            Slide(coin, coinX);
+            coin.transform.DOMoveX(coinX, moveDuration, false);
         }
         return next;
-    }
-
-    void Slide(GameObject go, float x)
-    {
-        if (go.transform.position.x != x)
-        {
-            go.transform.DOMoveX(x, moveDuration, false);
-        }
     }
 
     void Remove(GameObject go, float shift)

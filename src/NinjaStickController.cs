@@ -11,13 +11,13 @@ public class NinjaStickController : MonoBehaviour {
     bool isScaling;
 
     private void Start() {
-        // The flags are static and survive a scene reload, so each game starts from a fresh press.
+        // isGrowable is static and survives a scene reload, so each game starts from a fresh press.
         Reset();
     }
 
     void Update()
     {
-        if (isScaling && NinjaGameManager.isGrowable && NinjaRotator.rotator != null && !NinjaRotator.rotator.isRotating)
+        if (isScaling && NinjaGameManager.isGrowable && !NinjaRotator.rotator.isRotating)
         {
             Vector3 scale = transform.localScale;
             scale.y += growSpeed * Time.deltaTime;
@@ -28,17 +28,15 @@ public class NinjaStickController : MonoBehaviour {
     public void ToScale()
     {
         isScaling = true;
-        if (NinjaGameManager.isGrowable && NinjaRotator.rotator != null && !NinjaRotator.rotator.isRotating)
-        {
-            NinjaSound.sound.StickGrow();
-        }
+        NinjaSound.sound.StickGrow();
     }
 
     public void StopScale()
     {
         isScaling = false;
         NinjaGameManager.isGrowable = false;
-        // The walk leaves the current stand; touching the next one upright sets this again.
+        // The walk leaves the stand; touching the next one upright sets this again, so the flip works
+        // on every crossing.
         NinjaPlayerController.isOnPlatform = false;
         NinjaRotator.rotator.Rotate();
     }
@@ -48,19 +46,15 @@ public class NinjaStickController : MonoBehaviour {
     /// </summary>
     public void Reset()
     {
-        isScaling = false;
         Vector3 scale = transform.localScale;
         transform.localScale = new Vector3(scale.x, 0, scale.z);
-        transform.localEulerAngles = Vector3.zero;
+        // The rotator's Start may not have set the static yet when this runs from Start.
         if (NinjaRotator.rotator != null)
         {
-            NinjaRotator.rotator.isRotating = false;
             NinjaRotator.rotator.transform.localEulerAngles = Vector3.zero;
         }
 
         NinjaGameManager.isGrowable = true;
-        NinjaOnClick.isPlaying = false;
         NinjaOnClick.isRelease = false;
-        NinjaPlayerController.isOnPlatform = false;
     }
 }

@@ -23,6 +23,8 @@ namespace UnityEngine
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+		/// <summary>The roots the loaded scene built, with objects no script is on (a camera).</summary>
+		static readonly List<GameObject> sceneRoots = new List<GameObject>();
 		internal static int building;
 		internal static string pendingScene;
 
@@ -33,7 +35,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray()) mb.destroyed = true;
 			behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear();
-			destroyQueue.Clear(); tickers.Clear(); pendingScene = null; building = 0;
+			destroyQueue.Clear(); tickers.Clear(); sceneRoots.Clear(); pendingScene = null; building = 0;
 			Time.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
@@ -51,6 +53,7 @@ namespace UnityEngine
 				yield return mb.gameObject;
 				yield return mb;
 			}
+			foreach (GameObject g in sceneRoots.Where(r => !r.destroyed).SelectMany(r => r.Tree()).ToArray()) yield return g;
 		}
 
 		public static IEnumerable<MonoBehaviour> Behaviours => behaviours.Where(b => !b.destroyed);
@@ -107,6 +110,7 @@ namespace UnityEngine
 		/// <summary>Awake and OnEnable for everything built while building was raised, in order, then Start.</summary>
 		internal static void WakeAll(IEnumerable<GameObject> roots)
 		{
+			sceneRoots.AddRange(roots);
 			foreach (GameObject root in roots.ToArray())
 				foreach (GameObject g in root.Tree().ToArray())
 					if (g.activeInHierarchy)
@@ -323,8 +327,9 @@ namespace UnityEngine
 
 		internal static void DestroyScene()
 		{
-			foreach (GameObject root in Roots.ToArray())
+			foreach (GameObject root in Roots.Concat(sceneRoots).ToArray())
 				if (!root.keep) DestroyNow(root);
+			sceneRoots.RemoveAll(r => r.destroyed);
 			foreach (var d in destroyQueue.ToArray()) if (d.obj.destroyed) destroyQueue.Remove(d);
 		}
 	}

@@ -1,6 +1,7 @@
 // The start: a console program that does Unity's part and no more. It loads _Main, runs the
 // engine loop, prints Debug.Log, keeps PlayerPrefs in a file and reads one command a line:
-//   call Type.Method [args]   what a button or an engine/NGUI event does
+//   call Type.Method [args]   what a button or an engine/NGUI event does ("quoted" for an
+//                             argument with spaces; Type@Object for the one on that object)
 //   wait SECONDS              advances the simulated clock
 //   prefs [KEY ...]           prints PlayerPrefs
 //   show Type                 that script's labels, objects and values
@@ -93,13 +94,15 @@ public static class Host
 
 	static void Call(string text)
 	{
-		string[] parts = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] parts = System.Text.RegularExpressions.Regex.Matches(text, "\"[^\"]*\"|\\S+").Select(x => x.Value.Trim('"')).ToArray();
 		int dot = parts[0].LastIndexOf('.');
-		string typeName = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1);
+		string typeName = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1), objectName = null;
+		if (typeName.Contains('@')) { objectName = typeName.Substring(typeName.IndexOf('@') + 1); typeName = typeName.Substring(0, typeName.IndexOf('@')); }
 		string[] args = parts.Skip(1).ToArray();
 		Type type = SceneManager.FindType(typeName);
 		MethodInfo m = Engine.FindMethod(type, method, args.Length) ?? throw new ArgumentException("no method " + parts[0]);
-		MonoBehaviour target = m.IsStatic ? null : Find(typeName) ?? throw new ArgumentException("no " + typeName + " in the scene");
+		MonoBehaviour target = m.IsStatic ? null : (objectName == null ? Find(typeName) : Engine.Behaviours.FirstOrDefault(b => b.GetType().Name == typeName && b.name == objectName))
+			?? throw new ArgumentException("no " + parts[0].Substring(0, dot) + " in the scene");
 		ParameterInfo[] ps = m.GetParameters();
 		object[] values = ps.Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
 		object result = m.Invoke(target, values);

@@ -127,6 +127,7 @@ public class BarManager : MonoBehaviour
         if (PlayerPrefs.GetInt("Character_IsSleeping") == 1)
         {
             isSleeping = true;
+            energyUp = 1;
         }
 
         // Cancel first so repeated Init calls on each resume do not stack duplicate timers.
@@ -221,6 +222,7 @@ public class BarManager : MonoBehaviour
     {
         PlayerPrefs.SetInt("Character_IsSleeping", 0);
         isSleeping = false;
+        energyUp = 0;
     }
 
 
@@ -313,8 +315,6 @@ public class BarManager : MonoBehaviour
                 energyDiff = energyNow;
                 PlayerPrefs.SetFloat("Character_EnergyDiff", energyDiff);
                 IsSleepingTrue();
-                // energyUp is never reset to 0 here; waking does not stop energy from rising per
-                // tick.
                 energyUp = 1;
             }
         } else

@@ -56,8 +56,8 @@ public class TeethManager : MonoBehaviour {
 		// Dirty once the timer passes 18000 seconds (five hours); each dirty jaw removes one sixth
 		// of life.
 		if(upperTeethDirtTime>18000){
+			if(!isUpperTeethDirt) BarManager.bar.substractLife=0.16666667f;
 			isUpperTeethDirt=true;
-			BarManager.bar.substractLife=0.16666667f;
 			BarManager.bar.BarLife();
 			CharacterManager.characterManager.upperTeeth.SetTexture
 				("_MainTex", Resources.Load("Character/Teeth/UpperTeethDirt",typeof(Texture2D)) as Texture2D);
@@ -68,8 +68,8 @@ public class TeethManager : MonoBehaviour {
 		
 		lowerTeethDirtTime=PlayerPrefs.GetFloat("LowerTeethDirt_Time");
 		if(lowerTeethDirtTime>18000){
+			if(!isLowerTeethDirt) BarManager.bar.substractLife=0.16666667f;
 			isLowerTeethDirt=true;
-			BarManager.bar.substractLife=0.16666667f;
 			BarManager.bar.BarLife();
 			CharacterManager.characterManager.lowerTeeth.SetTexture
 				("_MainTex", Resources.Load("Character/Teeth/LowerTeethDirt",typeof(Texture2D)) as Texture2D);

@@ -295,7 +295,7 @@ public class VoiceManager : MonoBehaviour
                 break;
             }
             this.character.Play();
-            base.CancelInvoke("IsSleeping");
+            base.CancelInvoke("Sleeping");
         }
     }
 

@@ -1,6 +1,8 @@
 // The start: a console program that does Unity's part and no more. It loads _Main, runs the
 // engine loop, prints Debug.Log, keeps PlayerPrefs in a file and reads one command a line:
-//   call Type.Method [args]   what a button or an engine/NGUI event does (Type[N]: the N-th instance)
+//   call Type.Method [args]   what a button or an engine/NGUI event does ("quoted" for an
+//                             argument with spaces; Type@Object for the one on that object,
+//                             Type[N] for the N-th instance, active ones first)
 //   wait SECONDS              advances the simulated clock
 //   prefs [KEY ...]           prints PlayerPrefs
 //   show Type                 that script's labels, objects and values
@@ -59,7 +61,11 @@ public static class Host
 	static void Run(Action a)
 	{
 		try { a(); }
-		catch (Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(6))); }
+		catch (Exception e)
+		{
+			while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(6)));
+		}
 	}
 
 	/// <summary>Carries out one command line and settles the frame; returns what it printed.</summary>
@@ -96,13 +102,15 @@ public static class Host
 
 	static void Call(string text)
 	{
-		string[] parts = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] parts = System.Text.RegularExpressions.Regex.Matches(text, "\"[^\"]*\"|\\S+").Select(x => x.Value.Trim('"')).ToArray();
 		int dot = parts[0].LastIndexOf('.');
-		string typeName = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1);
+		string typeName = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1), objectName = null;
+		if (typeName.Contains('@')) { objectName = typeName.Substring(typeName.IndexOf('@') + 1); typeName = typeName.Substring(0, typeName.IndexOf('@')); }
 		string[] args = parts.Skip(1).ToArray();
 		Type type = SceneManager.FindType(typeName.Split('[')[0]);
 		MethodInfo m = Engine.FindMethod(type, method, args.Length) ?? throw new ArgumentException("no method " + parts[0]);
-		MonoBehaviour target = m.IsStatic ? null : Find(typeName) ?? throw new ArgumentException("no " + typeName + " in the scene");
+		MonoBehaviour target = m.IsStatic ? null : (objectName == null ? Find(typeName) : Engine.Behaviours.FirstOrDefault(b => b.GetType().Name == typeName && b.name == objectName))
+			?? throw new ArgumentException("no " + parts[0].Substring(0, dot) + " in the scene");
 		ParameterInfo[] ps = m.GetParameters();
 		object[] values = ps.Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
 		object result = m.Invoke(target, values);

@@ -81,12 +81,12 @@ public class FrogTests
 	[Fact]
 	public void QuitBringsCoinsAndScoreBackToMain()
 	{
-		Load(("Coins", 100), ("Game_Frog_Challenge", 3), ("Game_Frog_BestScore", 10));
+		Load(("Coins", 100), ("Challenge_Index", 0), ("Challenge_Timer", 36000), ("Game_Frog_BestScore", 2));
 		for (int i = 0; i < 3; i++) Tap(true);
 		TestGame.Run("call LoaderGame.Quit");
 		Assert.Equal("103", TestGame.Get<Loader>().coinDisplay[0].text);
 		Assert.Equal(3, PlayerPrefs.GetInt("Game_Frog_Score"));
-		Assert.Equal(10, PlayerPrefs.GetInt("Game_Frog_BestScore"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Game_Frog_BestScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Challenge_Done"));
 	}
 

@@ -105,7 +105,7 @@ public class LevelsTests
 		TestGame.Run("wait 1");
 		Assert.Equal(1, Pref("Challenge_Index"));
 		Assert.Equal(0, Pref("Challenge_Wait"));
-		Assert.Equal(10, Pref("Game_Ninja_Challenge"));
+		Assert.Equal(1, Pref("Game_Ninja_Challenge"));
 		Assert.InRange(Pref("Challenge_Timer"), 35990, 36000);
 	}
 

@@ -101,12 +101,12 @@ public class NinjaTests
 	[Fact]
 	public void QuitSavesTheScoresAndTheChallengeAndGoesHomeWithTheCoins()
 	{
-		Open(("Coins", 10), ("Game_Ninja_BestScore", 3), ("Game_Ninja_Challenge", 1));
+		Open(("Coins", 10), ("Challenge_Index", 1), ("Challenge_Timer", 36000), ("Game_Ninja_BestScore", 1));
 		Stick(Next().position.x);
 		TestGame.Run("wait 2");
 		TestGame.Run("call LoaderGame.Quit");
 		Assert.Equal(1, PlayerPrefs.GetInt("Game_Ninja_Score"));
-		Assert.Equal(3, PlayerPrefs.GetInt("Game_Ninja_BestScore"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Game_Ninja_BestScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Challenge_Done"));
 		Assert.Equal("15", TestGame.Get<Loader>().coinDisplay[0].text);
 	}

@@ -292,24 +292,24 @@ namespace UnityEngine
 			if (dt > 0f)
 			{
 				foreach (MonoBehaviour mb in behaviours.ToArray())
-					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) UpdateOf(mb)?.Invoke();
+					if (!mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Safely(() => UpdateOf(mb)?.Invoke());
 			}
 			foreach (Invocation inv in invokes.Where(i => i.at <= Time.time + 1e-5f).OrderBy(i => i.at).ToArray())
 			{
 				if (!invokes.Contains(inv)) continue;
 				if (inv.repeat > 0f) inv.at += inv.repeat; else invokes.Remove(inv);
-				if (!inv.mb.destroyed) Call(inv.mb, inv.method);
+				if (!inv.mb.destroyed) Safely(() => Call(inv.mb, inv.method));
 			}
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.done || !waits.TryGetValue(c, out Waiting w)) continue;
 				if (dt <= 0f && w.frame) continue;
-				if (w.inner != null ? w.inner.done : w.frame || w.until <= Time.time + 1e-5f) StepCoroutine(c);
+				if (w.inner != null ? w.inner.done : w.frame || w.until <= Time.time + 1e-5f) Safely(() => StepCoroutine(c));
 			}
 			coroutines.RemoveAll(c => c.done);
 			if (dt > 0f)
 				foreach (Func<float, bool> tick in tickers.ToArray())
-					if (!tick(dt)) tickers.Remove(tick);
+					Safely(() => { if (!tick(dt)) tickers.Remove(tick); });
 			foreach (var d in destroyQueue.Where(d => d.at <= Time.time + 1e-5f).ToArray())
 			{
 				destroyQueue.Remove(d);
@@ -322,6 +322,13 @@ namespace UnityEngine
 				pendingScene = null;
 				SceneManagement.SceneManager.Build(scene);
 			}
+		}
+
+		/// <summary>As the engine does, an exception in a script's callback is logged and the frame goes on.</summary>
+		static void Safely(Action a)
+		{
+			try { a(); }
+			catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(4))); }
 		}
 
 		/// <summary>Pauses or resumes the application as the engine does.</summary>

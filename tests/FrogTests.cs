@@ -43,6 +43,14 @@ public class FrogTests
 	}
 
 	[Fact]
+	public void CoinsAreDoubledWithCoinsX2()
+	{
+		Load(("Coins", 100), ("Game_CoinX2", 1));
+		Tap(true);
+		Assert.Equal(102, PlayerPrefs.GetInt("Coins"));
+	}
+
+	[Fact]
 	public void LevelPlusTwoHitsRaiseTheLevel()
 	{
 		FrogGameManager game = Load();

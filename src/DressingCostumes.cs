@@ -48,6 +48,7 @@ public class DressingCostumes : MonoBehaviour
 		if (hairs[itemInit] && DressingHairs.isCostumes)
 		{
 			DressingHairs.prefab = NGUITools.AddChild(Custom.custom.dressingHairs.parent, Resources.Load("Character/Costumes/Hairs/Costumes_" + itemInit) as GameObject);
+			DressingHairs.prefabBS = DressingHairs.prefab.GetComponentInChildren<SkinnedMeshRenderer>();
 			CharacterManager.characterManager.hairs.SetTexture("_MainTex", (Resources.Load("Character/Costumes/Hairs/Textures/Costumes_" + itemInit, typeof(Texture2D)) as Texture2D));
 		}
 		if (hats[itemInit] && DressingHats.isCostumes)
@@ -526,6 +527,7 @@ public class DressingCostumes : MonoBehaviour
 			if (itemOrder != itemInit || DressingHairs.isCostumes)
 			{
 				DressingHairs.prefab = NGUITools.AddChild(Custom.custom.dressingHairs.parent, Resources.Load("Character/Costumes/Hairs/Costumes_" + itemOrder) as GameObject);
+				DressingHairs.prefabBS = DressingHairs.prefab.GetComponentInChildren<SkinnedMeshRenderer>();
 				CharacterManager.characterManager.hairs.SetTexture("_MainTex", (Resources.Load("Character/Costumes/Hairs/Textures/Costumes_" + itemOrder, typeof(Texture2D)) as Texture2D));
 				return;
 			}

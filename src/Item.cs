@@ -21,7 +21,7 @@ public class Item : MonoBehaviour
 		if (!LevelManager.levelManager.isShowBonus) {
 			if (itemIsland == 0) {
 				// Notice states: 1 = new, 2 = seen (set in Preview).
-				if (PlayerPrefs.GetInt ("Notifs_" + Custom.custom.itemCategory + "_" + itemOrder) == 1) {
+				if (PlayerPrefs.GetInt ("Notifs_" + Custom.custom.itemCategory + itemOrder) == 1) {
 					NGUITools.SetActive (itemNew, true);
 				} else {
 					NGUITools.SetActive (itemNew, false);
@@ -67,7 +67,7 @@ public class Item : MonoBehaviour
 			// Only a level-up marks the reward as new, and the dressing counter grows just once
 			// per category.
 			if (LevelManager.levelManager.IslevelUpForAds) {
-				PlayerPrefs.SetInt ("Notifs_" + name, 1);
+				PlayerPrefs.SetInt ("Notifs_" + itemCategory + getIndex[1], 1);
 				if (PlayerPrefs.GetInt ("Notifs_" + itemCategory) == 0) {
 					PlayerPrefs.SetInt ("Notifs_" + itemCategory, 1);
 					PlayerPrefs.SetInt ("Notifs_Dressing", PlayerPrefs.GetInt ("Notifs_Dressing") + 1);
@@ -85,7 +85,7 @@ public class Item : MonoBehaviour
 		// The badge being visible is used as the sign that the notice is still unseen.
 		if (itemNew.activeInHierarchy) {
 			if (itemIsland == 0) {
-				PlayerPrefs.SetInt ("Notifs_" + Custom.custom.itemCategory + "_" + itemOrder, 2);
+				PlayerPrefs.SetInt ("Notifs_" + Custom.custom.itemCategory + itemOrder, 2);
 			} else {
 				PlayerPrefs.SetInt ("Notifs_" + Custom.custom.itemCategory + "_Island" + itemIsland, 2);
 			}

@@ -318,7 +318,7 @@ public class DressingCostumes : MonoBehaviour
 				PlayerPrefs.SetInt("Custom_HatsInit", 0);
 			}
 		}
-		else if (!DressingHairs.isCostumes)
+		else if (!DressingHats.isCostumes)
 		{
 			DressingHats.isCostumes = true;
 			DressingHats.itemInit = 0;

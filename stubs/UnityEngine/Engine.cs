@@ -31,6 +31,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object, call and setting: a fresh engine (tests start from here).</summary>
 		public static void Reset()
 		{
+			// The last game's objects are gone, as in a new process, for the statics that still hold them.
+			foreach (GameObject root in Roots.Where(r => r != Resources.store).ToArray())
+				foreach (GameObject g in root.Tree().ToArray()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			foreach (MonoBehaviour mb in behaviours.ToArray()) mb.destroyed = true;
 			behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear();
 			destroyQueue.Clear(); tickers.Clear(); pendingScene = null; building = 0;

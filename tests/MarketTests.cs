@@ -83,14 +83,11 @@ public class MarketTests
 	[Fact]
 	public void EachCardRewardLandsInItsKeys()
 	{
-		Start(("Island1", 1), ("CardIsland1", 5000), ("TutoAnimal", 1), ("TutoPlant", 1), ("Animal1", 2), ("Coins", 0), ("Diamonds", 0));
+		Start(("Island1", 1), ("CardIsland1", 5000), ("Island2", 1), ("CardIsland2", 5000), ("TutoAnimal", 1), ("TutoPlant", 1), ("Animal1", 2), ("Coins", 0), ("Diamonds", 0));
 		Run("call IslandManager.FlowerIsland");
 		int coins = int.Parse(Draw("Coins").price.text);
 		Run("call CardItem.CoinsReward");
 		Assert.Equal(coins, Int("Coins"));
-		int gems = int.Parse(Draw("Gems").price.text);
-		Run("call CardItem.GemsReward");
-		Assert.Equal(gems, Int("Diamonds"));
 		Draw("Food");
 		Run("call CardItem.FoodReward");
 		Assert.Equal(1, Int("Island1Food1"));
@@ -103,6 +100,11 @@ public class MarketTests
 		Draw("AnimalSkins");
 		Run("call CardItem.AnimalReward");
 		Assert.Contains(Enumerable.Range(1, 4), n => Int("Animal_1Skins" + n) == 1);
+		// Island 2 has no dressing item to draw, so its cards fall back to gems.
+		Run("call IslandManager.OrientalIsland");
+		int gems = int.Parse(Draw("Gems").price.text);
+		Run("call CardItem.GemsReward");
+		Assert.Equal(gems, Int("Diamonds"));
 	}
 
 	[Fact]

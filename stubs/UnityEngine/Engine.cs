@@ -33,6 +33,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object, call and setting: a fresh engine (tests start from here).</summary>
 		public static void Reset()
 		{
+			// The last game's objects are gone, as in a new process, for the statics that still hold them.
+			foreach (GameObject root in Roots.Where(r => r != Resources.store).ToArray())
+				foreach (GameObject g in root.Tree().ToArray()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			foreach (MonoBehaviour mb in behaviours.ToArray()) mb.destroyed = true;
 			behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear();
 			destroyQueue.Clear(); tickers.Clear(); sceneRoots.Clear(); pendingScene = null; building = 0;
@@ -78,8 +81,8 @@ namespace UnityEngine
 		internal static void Wake(MonoBehaviour mb)
 		{
 			if (mb.destroyed) return;
-			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
-			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) { Call(mb, "OnEnable"); QueueStart(mb); }
+			if (!mb.awoken) { mb.awoken = true; Safely(() => Call(mb, "Awake")); }
+			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) { Safely(() => Call(mb, "OnEnable")); QueueStart(mb); }
 		}
 
 		internal static void QueueStart(MonoBehaviour mb)
@@ -129,7 +132,7 @@ namespace UnityEngine
 					mb.startQueued = false;
 					if (mb.destroyed || mb.started || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
 					mb.started = true;
-					Call(mb, "Start");
+					Safely(() => Call(mb, "Start"));
 				}
 			}
 		}

@@ -54,10 +54,11 @@ public class VisitorDressingCostumes : MonoBehaviour
 			NGUITools.AddChild (VisitorCustom.custom.dressingGlasses.parent, Resources.Load ("Character/Costumes/Glasses/Costumes_" + randomCharacter) as GameObject);
 			VisitorCharacterManager.characterManager.glasses.SetTexture ("_MainTex", Resources.Load ("Character/Costumes/Glasses/Textures/Costumes_" + randomCharacter, typeof(Texture2D)) as Texture2D);
 		}
-		// Hair runs before hats so that VisitorDressingHairs.prefab is already set when the hat
-		// reshapes the hair.
+		// Hair runs before hats so that VisitorDressingHairs.prefab and prefabBS are already set when
+		// the hat reshapes the hair.
 		if (hairs [randomCharacter] && VisitorDressingHairs.isCostumes) {
 			VisitorDressingHairs.prefab = NGUITools.AddChild (VisitorCustom.custom.dressingHairs.parent, Resources.Load ("Character/Costumes/Hairs/Costumes_" + randomCharacter) as GameObject);
+			VisitorDressingHairs.prefabBS = VisitorDressingHairs.prefab.GetComponentInChildren<SkinnedMeshRenderer> ();
 			VisitorCharacterManager.characterManager.hairs.SetTexture ("_MainTex", Resources.Load ("Character/Costumes/Hairs/Textures/Costumes_" + randomCharacter, typeof(Texture2D)) as Texture2D);
 		}
 		if (hats [randomCharacter] && VisitorDressingHats.isCostumes) {

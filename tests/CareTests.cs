@@ -243,6 +243,7 @@ public class CareTests
 		Run(Pick);
 		Run("call TriggerPlane.OnDrop drag", "call AnimationManager.StopDragging", "wait 1");
 		Assert.Contains(TestGame.Get<Sound>().transition, NGUITools.playedSounds);
+		Assert.Equal(1, TestGame.Get<Loader>().islandsParent.transform.childCount);
 		Assert.False(Is("AnimationManager", "isDrag"));
 	}
 

@@ -21,7 +21,7 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		foreach (EventDelegate d in list.ToArray())
-			if (d.target != null) Engine.Call(d.target, d.methodName);
+			if (d.target != null && !Engine.Call(d.target, d.methodName)) Debug.LogError("No method " + d.methodName + " on " + d.target.GetType().Name);
 	}
 }
 

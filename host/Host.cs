@@ -109,7 +109,7 @@ public static class Host
 		string[] args = parts.Skip(1).ToArray();
 		Type type = SceneManager.FindType(typeName.Split('[')[0]);
 		MethodInfo m = Engine.FindMethod(type, method, args.Length) ?? throw new ArgumentException("no method " + parts[0]);
-		MonoBehaviour target = m.IsStatic ? null : (objectName == null ? Find(typeName) : Engine.Behaviours.FirstOrDefault(b => b.GetType().Name == typeName && b.name == objectName))
+		MonoBehaviour target = m.IsStatic ? null : (objectName == null ? Find(typeName) : Engine.Behaviours.Where(b => b.GetType().Name == typeName && b.name == objectName).OrderBy(b => b.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault())
 			?? throw new ArgumentException("no " + parts[0].Substring(0, dot) + " in the scene");
 		ParameterInfo[] ps = m.GetParameters();
 		object[] values = ps.Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
@@ -131,8 +131,8 @@ public static class Host
 			var vec = new Vector3(p[0], p[1], p.Length > 2 ? p[2] : 0f);
 			return t == typeof(Vector2) ? (object)(Vector2)vec : vec;
 		}
-		GameObject g = Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => o.name == v && o.activeInHierarchy)
-			?? Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => o.name == v);
+		GameObject g = Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => Named(o, v) && o.activeInHierarchy)
+			?? Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => Named(o, v));
 		if (t == typeof(GameObject)) return g ?? new GameObject(v);
 		if (typeof(Component).IsAssignableFrom(t))
 		{
@@ -142,6 +142,14 @@ public static class Host
 			return c ?? g.AddComponent(t);
 		}
 		throw new ArgumentException("cannot read " + v + " as " + t.Name);
+	}
+
+	/// <summary>An object's name, or the end of its path ("Parent/Child") where names repeat.</summary>
+	static bool Named(GameObject o, string v)
+	{
+		for (int i = v.Split('/').Length - 1; i >= 0; i--, o = o.transform.parent?.gameObject)
+			if (o == null || o.name != v.Split('/')[i]) return false;
+		return true;
 	}
 
 	/// <summary>A script's label texts, which of its objects are active, and its plain values.</summary>

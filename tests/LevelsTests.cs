@@ -67,9 +67,10 @@ public class LevelsTests
 		TestGame.Run("call LevelBonus.Previous");
 		TestGame.Run("call LevelBonus.Previous");
 		Assert.Equal("9", TestGame.Get<LevelBonus>().level.text);
+		LevelBonus page = TestGame.Get<LevelBonus>();
 		TestGame.Run("call LevelBonus.Skins");
 		Assert.Contains("itemCategory = Skins", TestGame.Run("show Custom"));
-		Assert.False(TestGame.Get<LevelBonus>().gameObject.activeInHierarchy);
+		Assert.False(page != null && page.gameObject.activeInHierarchy);
 	}
 
 	[Fact]

@@ -117,7 +117,7 @@ public class MarketTests
 		Assert.Equal(105, Int("Coins"));
 		Run("call AlbumManager.Init", "call DragStickers.OnPress true", "call StickersTrigger.OnDragOver Album1_Sticker1", "call StickersTrigger.OnDragOut Album1_Sticker1");
 		// NGUI's release over the slot: the dragged sticker moves under the slot's container target.
-		TestGame.Get<DragStickers>().GetComponent<UIDragDropItem>().StopDragging(TestGame.Get<StickersTrigger>().gameObject);
+		Run("call UIDragDropItem@Album1_Sticker1.StopDragging Album1/Album1_Sticker1");
 		Run("call DragStickers.OnPress false", "call StickersTrigger.OnDrop Album1_Sticker1");
 		Assert.Equal(2, Int("Album1_Sticker1"));
 		Run("wait 1.1");

@@ -66,6 +66,8 @@ namespace UnityEngine
 
 		internal static void Added(MonoBehaviour mb)
 		{
+			// A prefab's scripts are assets, not scene objects, until it is instantiated.
+			if (mb.transform.root == Resources.store.transform) return;
 			behaviours.Add(mb);
 			if (building == 0 && mb.gameObject.activeInHierarchy) Wake(mb);
 		}

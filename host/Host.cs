@@ -131,8 +131,7 @@ public static class Host
 			var vec = new Vector3(p[0], p[1], p.Length > 2 ? p[2] : 0f);
 			return t == typeof(Vector2) ? (object)(Vector2)vec : vec;
 		}
-		GameObject g = Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => Named(o, v) && o.activeInHierarchy)
-			?? Engine.Behaviours.SelectMany(b => b.gameObject.Tree()).FirstOrDefault(o => Named(o, v));
+		GameObject g = Engine.Objects.Where(o => Named(o, v)).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
 		if (t == typeof(GameObject)) return g ?? new GameObject(v);
 		if (typeof(Component).IsAssignableFrom(t))
 		{

@@ -23,8 +23,8 @@ namespace UnityEngine
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
-		/// <summary>The roots the loaded scene built, with objects no script is on (a camera).</summary>
-		static readonly List<GameObject> sceneRoots = new List<GameObject>();
+		/// <summary>Every GameObject made, as the scene holds them (destroyed ones are dropped on a scene change).</summary>
+		static readonly List<GameObject> objects = new List<GameObject>();
 		internal static int building;
 		internal static string pendingScene;
 
@@ -34,11 +34,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			// The last game's objects are gone, as in a new process, for the statics that still hold them.
-			foreach (GameObject root in Roots.Where(r => r != Resources.store).ToArray())
-				foreach (GameObject g in root.Tree().ToArray()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
-			foreach (MonoBehaviour mb in behaviours.ToArray()) mb.destroyed = true;
-			behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear();
-			destroyQueue.Clear(); tickers.Clear(); sceneRoots.Clear(); pendingScene = null; building = 0;
+			foreach (GameObject g in objects.Where(o => o != Resources.store)) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
+			objects.Clear(); behaviours.Clear(); startQueue.Clear(); invokes.Clear(); coroutines.Clear();
+			destroyQueue.Clear(); tickers.Clear(); pendingScene = null; building = 0;
 			Time.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
@@ -48,19 +46,13 @@ namespace UnityEngine
 			Analytics.Analytics.events.Clear();
 		}
 
-				public static IEnumerable<Object> AllObjects()
-		{
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-			{
-				if (mb.destroyed) continue;
-				yield return mb.gameObject;
-				yield return mb;
-			}
-			foreach (GameObject g in sceneRoots.Where(r => !r.destroyed).SelectMany(r => r.Tree()).ToArray()) yield return g;
-		}
+				internal static void Track(GameObject g) => objects.Add(g);
+
+		/// <summary>The scene's live GameObjects (not the prefabs kept as assets).</summary>
+		public static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed && g.transform.root != Resources.store.transform).ToArray();
+		public static IEnumerable<Object> AllObjects() => Objects.SelectMany(g => new Object[] { g }.Concat(g.components.Where(c => !c.destroyed)));
 
 		public static IEnumerable<MonoBehaviour> Behaviours => behaviours.Where(b => !b.destroyed);
-		public static IEnumerable<GameObject> Roots => behaviours.Where(b => !b.destroyed).Select(b => b.transform.root.gameObject).Distinct();
 
 		// --- lifecycle ---------------------------------------------------------------------------
 
@@ -115,7 +107,6 @@ namespace UnityEngine
 		/// <summary>Awake and OnEnable for everything built while building was raised, in order, then Start.</summary>
 		internal static void WakeAll(IEnumerable<GameObject> roots)
 		{
-			sceneRoots.AddRange(roots);
 			foreach (GameObject root in roots.ToArray())
 				foreach (GameObject g in root.Tree().ToArray())
 					if (g.activeInHierarchy)
@@ -351,9 +342,8 @@ namespace UnityEngine
 
 		internal static void DestroyScene()
 		{
-			foreach (GameObject root in Roots.Concat(sceneRoots).ToArray())
-				if (!root.keep) DestroyNow(root);
-			sceneRoots.RemoveAll(r => r.destroyed);
+			foreach (GameObject root in Objects.Where(g => g.transform.parent == null && !g.keep)) DestroyNow(root);
+			objects.RemoveAll(g => g.destroyed);
 			foreach (var d in destroyQueue.ToArray()) if (d.obj.destroyed) destroyQueue.Remove(d);
 		}
 	}

@@ -111,6 +111,7 @@ namespace UnityEngine
 			Transform t = new Transform();
 			t.gameObject = this;
 			components.Add(t);
+			Engine.Track(this);
 		}
 		public GameObject(string name, params Type[] types) : this(name)
 		{

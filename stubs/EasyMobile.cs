@@ -28,6 +28,7 @@ namespace EasyMobile
 		{
 			if (initialized) return;
 			initialized = true;
+			EM_Settings.InAppPurchasing.Load();
 			Debug.Log("[EasyMobile] RuntimeManager initialized");
 			InAppPurchasing.StartInitializing();
 		}
@@ -36,6 +37,7 @@ namespace EasyMobile
 		public static void ResetForTest()
 		{
 			initialized = false;
+			EM_Settings.InAppPurchasing.Products = new IAPProduct[0];
 			Advertising.Reset();
 			InAppPurchasing.Reset();
 			Notifications.Reset();
@@ -75,8 +77,21 @@ namespace EasyMobile
 
 	public class IAPSettings
 	{
-		/// <summary>The products the game declares. Empty unless the host or a test fills it.</summary>
+		/// <summary>The products the game declares, read from settings/EasyMobile.txt beside the scenes when none are set.</summary>
 		public IAPProduct[] Products = new IAPProduct[0];
+
+		internal void Load()
+		{
+			string file = System.IO.Path.Combine(Engine.scenesPath, "..", "settings", "EasyMobile.txt");
+			if (Products.Length > 0 || !System.IO.File.Exists(file)) return;
+			var list = new List<IAPProduct>();
+			foreach (string line in System.IO.File.ReadAllLines(file))
+			{
+				string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (p.Length == 3 && !line.StartsWith("#")) list.Add(new IAPProduct(p[0], (IAPProductType)Enum.Parse(typeof(IAPProductType), p[1]), p[2]));
+			}
+			Products = list.ToArray();
+		}
 	}
 
 	/// <summary>The plugin's settings asset.</summary>

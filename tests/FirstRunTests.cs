@@ -18,7 +18,6 @@ public class FirstRunTests : IDisposable
 		Controller.isSubscriptionEnable = Controller.isCancelled = false;
 		AgeManager.isCoppa = false;
 		AgeManager.currentAge = 0;
-		EM_Settings.InAppPurchasing.Products = new IAPProduct[0];
 		Application.systemLanguage = SystemLanguage.English;
 	}
 
@@ -144,7 +143,6 @@ public class FirstRunTests : IDisposable
 	[Fact]
 	public void SubscriptionGivesItsMonthlyReward()
 	{
-		EM_Settings.InAppPurchasing.Products = new[] { new IAPProduct(Sub, IAPProductType.Subscription) };
 		Start();
 		TestGame.Run("wait 0.1");
 		InAppPurchasing.CompletePurchaseForTest(Sub);

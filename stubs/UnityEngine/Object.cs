@@ -77,6 +77,14 @@ namespace UnityEngine
 			return o;
 		}
 
+		/// <summary>A field-by-field copy; a script's copy starts its life anew.</summary>
+		internal Object CopyForClone()
+		{
+			Object copy = (Object)MemberwiseClone();
+			(copy as MonoBehaviour)?.ResetState();
+			return copy;
+		}
+
 		public static T FindObjectOfType<T>() where T : Object => Engine.AllObjects().OfType<T>().FirstOrDefault();
 	}
 
@@ -216,7 +224,7 @@ namespace UnityEngine
 			map[o] = t;
 			foreach (Component c in original.components.Skip(1).Where(c => !c.destroyed))
 			{
-				Component cc = (Component)c.MemberwiseCloneForCopy();
+				Component cc = (Component)c.CopyForClone();
 				cc.gameObject = g;
 				g.components.Add(cc);
 				map[c] = cc;
@@ -247,17 +255,6 @@ namespace UnityEngine
 					}
 				}
 			}
-		}
-	}
-
-	public static class CloneHelper
-	{
-		static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-		internal static object MemberwiseCloneForCopy(this Object o)
-		{
-			object copy = memberwise.Invoke(o, null);
-			if (copy is MonoBehaviour mb) mb.ResetState();
-			return copy;
 		}
 	}
 

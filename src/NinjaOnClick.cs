@@ -33,9 +33,8 @@ public class NinjaOnClick : MonoBehaviour {
 
         if (isRelease && !isPlaying && !NinjaPlayerController.isOnPlatform)
         {
-            // Compares an exact angle, so the flip relies on the angles being set directly to 0 or
-            // 180 here.
-            if(player.transform.localEulerAngles.x == 0)
+            // isReverse tells which way the player is.
+            if(!isReverse)
             {
                 player.transform.localEulerAngles = new Vector2(180, 0);
                 NinjaSound.sound.PlayerRotation();

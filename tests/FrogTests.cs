@@ -99,6 +99,21 @@ public class FrogTests
 	}
 
 	[Fact]
+	public void ChallengeReachedThenALowerGameStillPays()
+	{
+		Load(("Diamonds", 5), ("Challenge_Index", 0), ("Challenge_Timer", 36000));
+		for (int i = 0; i < 3; i++) Tap(true);
+		TestGame.Run("call LoaderGame.Restart");
+		TestGame.Run("wait 3");
+		tapped.Clear();
+		for (int i = 0; i < 2; i++) Tap(true);
+		TestGame.Run("call LoaderGame.Quit");
+		TestGame.Run("call ChallengeManager.GetReward");
+		Assert.Equal(10, PlayerPrefs.GetInt("Diamonds"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Challenge_Wait"));
+	}
+
+	[Fact]
 	public void QuitBelowTheChallengeKeepsItOpenAndRaisesTheBest()
 	{
 		Load(("Game_Frog_Challenge", 4));

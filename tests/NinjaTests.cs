@@ -82,7 +82,7 @@ public class NinjaTests
 	}
 
 	[Fact]
-	public void CoinCaughtWhileFlippedOnTheSecondCrossingAddsTheBonus()
+	public void CoinCaughtWhileFlippedOnTheSecondCrossingAddsTheBonusAndAPressFlipsBackUp()
 	{
 		Open(("Coins", 10));
 		Stick(Next().position.x);
@@ -96,6 +96,11 @@ public class NinjaTests
 		Assert.True(NinjaOnClick.isReverse);
 		TestGame.Run("call NinjaPlayerController.OnTriggerEnter2D Coins");
 		Assert.Equal(20, Coins());
+		TestGame.Run("call NinjaOnClick.Press");
+		Assert.False(NinjaOnClick.isReverse);
+		TestGame.Run("wait 2");
+		Assert.False(ContinueMenu());
+		Assert.Equal("2", TestGame.Get<LoaderGame>().scoreLabel.text);
 	}
 
 	[Fact]

@@ -20,29 +20,29 @@ public class Trophy : MonoBehaviour {
 	{
 		if (GameServices.IsInitialized())
 		{
-			// Progress is the saved counter divided by its goal, so 75 "fashion" events reports
-			// 1.0.
-			GameServices.ReportAchievementProgress("fashion", PlayerPrefs.GetInt("fashion") / 75f);
+			// Progress is the saved counter as a percentage of its goal, so 75 "fashion" events
+			// reports 100.
+			GameServices.ReportAchievementProgress("fashion", PlayerPrefs.GetInt("fashion") * 100f / 75f);
 
-			GameServices.ReportAchievementProgress("homeDesigner", PlayerPrefs.GetInt("homeDesigner") / 50f);
+			GameServices.ReportAchievementProgress("homeDesigner", PlayerPrefs.GetInt("homeDesigner") * 100f / 50f);
 
-			GameServices.ReportAchievementProgress("feeder", PlayerPrefs.GetInt("feeder") / 150f);
+			GameServices.ReportAchievementProgress("feeder", PlayerPrefs.GetInt("feeder") * 100f / 150f);
 
-			GameServices.ReportAchievementProgress("wash", PlayerPrefs.GetInt("wash") / 100f);
+			GameServices.ReportAchievementProgress("wash", PlayerPrefs.GetInt("wash") * 100f / 100f);
 
-			GameServices.ReportAchievementProgress("sleeper", PlayerPrefs.GetInt("sleeper") / 100f);
+			GameServices.ReportAchievementProgress("sleeper", PlayerPrefs.GetInt("sleeper") * 100f / 100f);
 
-			GameServices.ReportAchievementProgress("gamer", PlayerPrefs.GetInt("gamer") / 100f);
+			GameServices.ReportAchievementProgress("gamer", PlayerPrefs.GetInt("gamer") * 100f / 100f);
 
-			GameServices.ReportAchievementProgress("traveler", PlayerPrefs.GetInt("traveler") / 50f);
+			GameServices.ReportAchievementProgress("traveler", PlayerPrefs.GetInt("traveler") * 100f / 50f);
 
-			GameServices.ReportAchievementProgress("challenger", PlayerPrefs.GetInt("challenger") / 25f);
+			GameServices.ReportAchievementProgress("challenger", PlayerPrefs.GetInt("challenger") * 100f / 25f);
 
-			GameServices.ReportAchievementProgress("wheelOfFortune", PlayerPrefs.GetInt("wheelOfFortune") / 50f);
+			GameServices.ReportAchievementProgress("wheelOfFortune", PlayerPrefs.GetInt("wheelOfFortune") * 100f / 50f);
 
-			GameServices.ReportAchievementProgress("teeth", PlayerPrefs.GetInt("teeth") / 50f);
+			GameServices.ReportAchievementProgress("teeth", PlayerPrefs.GetInt("teeth") * 100f / 50f);
 
-			GameServices.ReportAchievementProgress("buyer", PlayerPrefs.GetInt("buyer") / 200f);
+			GameServices.ReportAchievementProgress("buyer", PlayerPrefs.GetInt("buyer") * 100f / 200f);
 
 			GameServices.ShowAchievementsUI();
 

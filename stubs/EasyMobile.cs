@@ -381,8 +381,8 @@ namespace EasyMobile
 		{
 			if (!signedIn) { Debug.Log("[GameServices] not signed in: progress of " + achievementName + " not reported"); return; }
 			achievements.TryGetValue(achievementName, out double old);
-			achievements[achievementName] = Math.Max(old, progress);
-			Debug.Log("[GameServices] achievement " + achievementName + " progress " + progress.ToString(CultureInfo.InvariantCulture));
+			achievements[achievementName] = Math.Min(100.0, Math.Max(old, progress));
+			Debug.Log("[GameServices] achievement " + achievementName + " progress " + progress.ToString(CultureInfo.InvariantCulture) + (progress >= 100 ? ": unlocked" : ""));
 		}
 
 		public static void UnlockAchievement(string achievementName)

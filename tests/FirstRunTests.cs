@@ -233,13 +233,14 @@ public class FirstRunTests : IDisposable
 	[Fact]
 	public void SignInReportsAchievements()
 	{
-		Start(("fashion", 30), ("AnimalsUnlocked", 5));
+		Start(("fashion", 75), ("feeder", 30), ("AnimalsUnlocked", 5));
 		TestGame.Run("call IDManager.Connect");
 		TestGame.Run("wait 0.1");
 		Assert.Equal(2, PlayerPrefs.GetInt("IsConnected"));
 		Assert.True(Loader.loader.disconnectMenu.activeSelf);
 		TestGame.Run("call Trophy.Reussites");
-		Assert.Equal(0.4, GameServices.achievements["fashion"], 3);
+		Assert.Equal(100.0, GameServices.achievements["fashion"]);
+		Assert.Equal(20.0, GameServices.achievements["feeder"]);
 		Assert.Equal(100.0, GameServices.achievements["animals"]);
 		TestGame.Run("call IDManager.Disconnect");
 		Assert.Equal(0, PlayerPrefs.GetInt("IsConnected"));

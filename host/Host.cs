@@ -163,13 +163,13 @@ public static class Host
 				if (v is Array a && !(v is char[])) { for (int i = 0; i < a.Length && i < 20; i++) Describe(lines, f.Name + "[" + i + "]", a.GetValue(i)); }
 				else Describe(lines, f.Name, v);
 			}
-		return type + ":\n" + string.Join("\n", lines.Select(l => "  " + l));
+		return type + " at " + mb.transform.position + ":\n" + string.Join("\n", lines.Select(l => "  " + l));
 	}
 
 	static void Describe(System.Collections.Generic.List<string> lines, string name, object v)
 	{
 		if (v is UILabel label) { if (label != null) lines.Add(name + ": \"" + label.text + "\""); }
-		else if (v is GameObject g) { if (g != null) lines.Add(name + ": " + (g.activeInHierarchy ? "active" : "inactive")); }
+		else if (v is GameObject g) { if (g != null) lines.Add(name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position); }
 		else if (v is int || v is float || v is bool || v is string) lines.Add(name + " = " + System.Convert.ToString(v, CultureInfo.InvariantCulture));
 	}
 }

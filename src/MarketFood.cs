@@ -41,32 +41,6 @@ public class MarketFood : MonoBehaviour
 		{
 			islandOrder = Controller.islandIndex;
 		}
-		// An island outside 1 to 5 leaves both price labels holding their previous text.
-		switch(islandOrder)
-		{
-		case 1:
-			Custom.custom.marketPrice1.text = flowerPrice1.ToString();
-			Custom.custom.marketPrice2.text = flowerPrice2.ToString();
-			break;
-		case 2:
-			Custom.custom.marketPrice1.text = orientalPrice1.ToString();
-			Custom.custom.marketPrice2.text = orientalPrice2.ToString();
-			break;
-        case 3:
-            Custom.custom.marketPrice1.text = candiesPrice1.ToString();
-            Custom.custom.marketPrice2.text = candiesPrice2.ToString();
-            break;
-        case 4:
-			Custom.custom.marketPrice1.text = smileysPrice1.ToString();
-			Custom.custom.marketPrice2.text = smileysPrice2.ToString();
-			break;
-        case 5:
-            Custom.custom.marketPrice1.text = unicornPrice1.ToString();
-            Custom.custom.marketPrice2.text = unicornPrice2.ToString();
-            break;
-        }
-		// Prices must be written first, because the money check and Food3/Food4 read these labels.
-		IDManager.idManager.MarketFoodCheckMoney();
 		Show();
 	}
 	
@@ -97,6 +71,33 @@ public class MarketFood : MonoBehaviour
 	
 	private void Show()
 	{
+		// Each page writes its own island's prices; island 0 (opened from the garden) has none and
+		// leaves both labels as they are.
+		switch(islandOrder)
+		{
+		case 1:
+			Custom.custom.marketPrice1.text = flowerPrice1.ToString();
+			Custom.custom.marketPrice2.text = flowerPrice2.ToString();
+			break;
+		case 2:
+			Custom.custom.marketPrice1.text = orientalPrice1.ToString();
+			Custom.custom.marketPrice2.text = orientalPrice2.ToString();
+			break;
+        case 3:
+            Custom.custom.marketPrice1.text = candiesPrice1.ToString();
+            Custom.custom.marketPrice2.text = candiesPrice2.ToString();
+            break;
+        case 4:
+			Custom.custom.marketPrice1.text = smileysPrice1.ToString();
+			Custom.custom.marketPrice2.text = smileysPrice2.ToString();
+			break;
+        case 5:
+            Custom.custom.marketPrice1.text = unicornPrice1.ToString();
+            Custom.custom.marketPrice2.text = unicornPrice2.ToString();
+            break;
+        }
+		// Prices must be written first, because the money check and Food3/Food4 read these labels.
+		IDManager.idManager.MarketFoodCheckMoney();
 		// A saved value of 1 under "Island<n>" marks the island as unlocked.
 		if(PlayerPrefs.GetInt("Island" + islandOrder) == 1)
 		{
@@ -121,8 +122,7 @@ public class MarketFood : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The charge is parsed from the price label, so Init must have filled it before this is
-	/// called.
+	/// The charge is parsed from the price label, which Show fills for the page's island.
 	/// </summary>
 	public void Food3()
     {

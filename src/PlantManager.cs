@@ -52,9 +52,10 @@ public class PlantManager : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("Plant" + i) == 2)
 			{
-				// Restores the saved countdown minus the time spent away. For example, 21600 -
-				// 3600 leaves 18000 seconds.
+				// Restores the saved countdown minus the time spent away, and saves it at once so a
+				// short stay keeps that time. For example, 21600 - 3600 leaves 18000 seconds.
 				timer = PlayerPrefs.GetInt("Plant_Timer") - (int)TimeCompare.timeDiff;
+				PlayerPrefs.SetInt("Plant_Timer", timer);
 				CancelInvoke("Timer");
 				InvokeRepeating("Timer", 0, 1);
 
@@ -253,7 +254,6 @@ public class PlantManager : MonoBehaviour
 		// State 2 must be set before PlantInit and Create so that both pick this plant as the
 		// growing one.
 		PlayerPrefs.SetInt("Plant" + plantOrder, 2);
-		PlayerPrefs.SetInt("Plant_Timer", 21600);
 
 		if (PlayerPrefs.GetInt("TutoPlant") == 1)
 		{
@@ -269,6 +269,8 @@ public class PlantManager : MonoBehaviour
 		Destroy();
 		Create();
 
+		// Saved after Create, which takes the time away off the countdown it finds.
+		PlayerPrefs.SetInt("Plant_Timer", 21600);
 		timer = 21600;
 		CancelInvoke("Timer");
 		InvokeRepeating("Timer", 0, 1);

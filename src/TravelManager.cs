@@ -37,9 +37,11 @@ public class TravelManager : MonoBehaviour
 			LikeAlgorythm();
 		}	
         
-        // Time spent away is subtracted, so the countdown keeps running while the game is closed;
-        // it can go negative and then resets on the first tick.
+        // Time spent away is subtracted and saved at once, so the countdown keeps running while
+        // the game is closed, even after a short stay; it can go negative and then resets on the
+        // first tick.
         timer = PlayerPrefs.GetInt("Travel_Timer") - (int)TimeCompare.timeDiff;
+        PlayerPrefs.SetInt("Travel_Timer", timer);
         // Start is called again on resume, so the old repeat is cancelled first to avoid two
         // timers ticking.
         CancelInvoke("TravelTimer");

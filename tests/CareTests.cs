@@ -59,6 +59,16 @@ public class CareTests
 	}
 
 	[Fact]
+	public void FoodFromAnyIslandOrAHarvestIsOnTheTrayAndFeeds()
+	{
+		Start(("Character_BarFood", 0.5f), ("Island2Food3", 1), ("Plant0", 3));
+		Run("call PlantManager.Collect", "call Food.Init", "call TriggerEat.OnDrop Island2Food3");
+		Assert.Equal(0, PlayerPrefs.GetInt("Island2Food3"));
+		Run("call TriggerEat.OnDrop PlantFood0");
+		Assert.Equal((2, 2), (PlayerPrefs.GetInt("PlantFood0"), PlayerPrefs.GetInt("feeder")));
+	}
+
+	[Fact]
 	public void AFullPetRefusesTheMeal()
 	{
 		Start(("Character_BarFood", 1.45f), ("Island1Food1", 3));

@@ -171,6 +171,17 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void TheTripIsFreeAgainAfterFiveHoursAwayInTwoStays()
+	{
+		// The first stay is shorter than the countdown's save tick.
+		Start(("TravelCount", 2), ("Travel_Timer", 18000), ("Time_Quit", TestGame.Ago(10005)));
+		TestGame.Run("wait 1");
+		Start(("TravelCount", Pref("TravelCount")), ("Travel_Timer", Pref("Travel_Timer")), ("Time_Quit", TestGame.Ago(8001)));
+		TestGame.Run("wait 1");
+		Assert.Equal(0, Pref("TravelCount"));
+	}
+
+	[Fact]
 	public void LikesGrowOnANewDayAndGoToTheLeaderboard()
 	{
 		UnityEngine.Random.InitState(1);

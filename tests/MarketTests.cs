@@ -38,6 +38,20 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void EachMarketPageChargesItsOwnIslandsPrices()
+	{
+		Start(("Coins", 110), ("Island1", 1), ("Island2", 1));
+		Run("call Custom.CreateHome", "call MarketFood.Init", "call MarketFood.Next");
+		Assert.True(TestGame.Get<Custom>().marketNoCoin2.activeSelf);
+		Run("call MarketFood.Food3");
+		Assert.Equal((50, 1), (Int("Coins"), Int("Island2Food3")));
+		// From the garden the market opens on island 0, which has no prices, and pages on to island 1's.
+		Start(("Coins", 110), ("Island1", 1));
+		Run("call IslandManager.baseIsland", "call MarketFood.Init", "call MarketFood.Next", "call MarketFood.Food3");
+		Assert.Equal((60, 1), (Int("Coins"), Int("Island1Food3")));
+	}
+
+	[Fact]
 	public void PotionsCostDiamonds()
 	{
 		Start(("Diamonds", 50));
@@ -151,6 +165,21 @@ public class MarketTests
 		Assert.Equal(3, Int("Plant1"));
 		Run("call PlantManager.PlantInit", "call PlantManager.Collect");
 		Assert.Equal((1, 3), (Int("Plant1"), Int("PlantFood1")));
+	}
+
+	[Fact]
+	public void APlantKeepsTheTimeAwayOfAShortStay()
+	{
+		// Sown after an hour away, then left 3 h 20 min, looked at for a second, and left 2 h 40 min.
+		Start(("Coins", 100), ("Plant1", 1), ("TutoPlant", 1), ("Time_Quit", TestGame.Ago(3600)));
+		Run("call PlantManager.PlantInit", "call PlantManager.Plant1");
+		Assert.Equal(21600, Int("Plant_Timer"));
+		foreach (int away in new[] { 12005, 9601 })
+		{
+			Start(("Plant1", Int("Plant1")), ("Plant_Timer", Int("Plant_Timer")), ("Time_Quit", TestGame.Ago(away)));
+			Run("wait 1");
+		}
+		Assert.Equal(3, Int("Plant1"));
 	}
 
 	[Fact]

@@ -74,6 +74,17 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void TheRewardBrowsersAlbumButtonOpensTheAlbum()
+	{
+		Start(("Level", 10));
+		TestGame.Run("call LevelManager.ShowBonus");
+		TestGame.Run("call LevelBonus.Album");
+		AlbumManager album = TestGame.Get<AlbumManager>();
+		Assert.True(album.album[1].activeSelf);
+		Assert.Equal("1/2", album.albumIndex.text);
+	}
+
+	[Fact]
 	public void DailyBonusPaysTheDayOnANewDayOnly()
 	{
 		Start(("Bonus", 3), ("Time_Day", TestGame.Ago(86400)));

@@ -61,6 +61,16 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void OnlyAnIslandWithCardsShowsAPack()
+	{
+		Start(("Island1", 1), ("CardIsland1", 2));
+		Run("call CardManager.Init");
+		CardManager cards = TestGame.Get<CardManager>();
+		Assert.True(cards.islandCard[1].activeSelf);
+		Assert.DoesNotContain(cards.islandCard.Skip(2), card => card.activeSelf);
+	}
+
+	[Fact]
 	public void CardsWaitForCardTimeAndAnUnlockedIsland()
 	{
 		Start(("Island1", 1), ("Timer_Island1", 21000), ("Timer_Island2", 21601), ("Time_Quit", TestGame.Ago(100)));
@@ -125,6 +135,17 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void ARareStickerCompletesAlbumTwoAndItPays()
+	{
+		Start(("Diamonds", 0), ("StickersRare_Won", 1), ("Album2_Sticker1", 2));
+		Run("call AlbumManager.Init", "call AlbumManager.GiveSticker", "wait 1", "call AlbumManager.DestroyTemporaryStickers", "call AlbumManager.Init",
+			"call DragStickers.OnPress true", "call StickersTrigger@Album2_Sticker2.OnDragOver Album2_Sticker2",
+			"call UIDragDropItem@Album2_Sticker2.StopDragging Album2/Album2_Sticker2", "call DragStickers.OnPress false",
+			"call StickersTrigger@Album2_Sticker2.OnDrop Album2_Sticker2", "wait 1.1");
+		Assert.Equal((2, 20, 1), (Int("Album2_Sticker2"), Int("Diamonds"), Int("Album2_Bonus")));
+	}
+
+	[Fact]
 	public void StickerStockIsSpentEpicThenRareThenCommon()
 	{
 		Start(("StickersEpic_Won", 1), ("StickersRare_Won", 1), ("Stickers_Won", 1));
@@ -184,12 +205,24 @@ public class MarketTests
 	[Fact]
 	public void PetsWearOwnedItems()
 	{
-		Start(("TutoAnimal", 1), ("Animal1", 2), ("Animal_Hats1", 1), ("Animal_1Skins1", 1));
+		Start(("TutoAnimal", 1), ("Animal1", 2), ("Animal_Hats5", 1), ("Animal_1Skins1", 1));
 		Run("call DressingAnimal.Hats", "call AnimalItem.Preview", "call DressingAnimal.Select");
-		Assert.Equal(1, Int("Animal_HatsInit"));
-		Assert.Equal("Hats_1", AnimalAnimator.animalHatsParent.transform.GetChild(0).name);
+		Assert.Equal(5, Int("Animal_HatsInit"));
+		Assert.Equal("Hats_5", AnimalAnimator.animalHatsParent.transform.GetChild(0).name);
 		Run("call DressingAnimal.Skins", "call AnimalItem.Preview", "call DressingAnimal.Select");
 		Assert.Equal(1, Int("Animal_1SkinsInit"));
+	}
+
+	[Fact]
+	public void TheTutorialCardsSkinIsChosenForPetOneAndKept()
+	{
+		Start(("Island1", 1));
+		Run("call AnimalManager.EnableMission1", "call MissionOrder.Mission", "call DressingAnimal.Skins", "wait 1", "call Loader.IslandOpen", "wait 2",
+			"call IslandManager.FlowerIsland", "call CardManager.OpenCard", "wait 1.3", "call CardItem.AnimalReward",
+			"call DressingAnimal.Skins", "call AnimalItem.Preview", "call DressingAnimal.Select");
+		Assert.Equal(4, Int("Animal_1SkinsInit"));
+		Start(("TutoAnimal", 1), ("Animal1", 2), ("Animal_1Skins4", Int("Animal_1Skins4")), ("Animal_1SkinsInit", Int("Animal_1SkinsInit")));
+		Assert.Equal("Skins_4", TestGame.Get<DressingAnimal>().skins.GetTexture("_MainTex").name);
 	}
 
 	[Fact]

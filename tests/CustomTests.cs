@@ -35,6 +35,23 @@ public class CustomTests
 	}
 
 	[Fact]
+	public void OpeningACategoryPreviewsTheWornItem()
+	{
+		TestGame.Start(("Custom_Outfits2", 1), ("Custom_OutfitsInit", 2), ("Notifs_Outfits2", 1));
+		Custom custom = TestGame.Get<Custom>();
+		TestGame.Run("call IslandManager.baseIsland");
+		TestGame.Run("call Loader.DressingOpen Outfits");
+		TestGame.Run("wait 0.1");
+		Assert.True(custom.menuStore.activeSelf);
+		Assert.True(Shows("Custom", "itemOrder = 2"));
+		Assert.True(custom.onButton.activeSelf);
+		Assert.False(custom.purchaseButton.activeSelf);
+		// The worn item's own badge is the one marked seen.
+		Assert.Equal(2, PlayerPrefs.GetInt("Notifs_Outfits2"));
+		Assert.False(custom.parentCustom.GetComponentsInChildren<Item>().Single(i => i.name == "Outfits_2").itemNew.activeSelf);
+	}
+
+	[Fact]
 	public void TryingOnShowsThePriceIconLocksAndBoost()
 	{
 		TestGame.Start(("Coins", 500), ("Diamonds", 50));

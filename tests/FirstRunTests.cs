@@ -16,6 +16,7 @@ public class FirstRunTests : IDisposable
 	public void Dispose()
 	{
 		Controller.isSubscriptionEnable = Controller.isCancelled = false;
+		Controller.islandIndex = 0;
 		AgeManager.isCoppa = false;
 		AgeManager.currentAge = 0;
 		Application.systemLanguage = SystemLanguage.English;
@@ -256,10 +257,27 @@ public class FirstRunTests : IDisposable
 	}
 
 	[Fact]
+	public void AReturningPlayerSeesNoTutorialHint()
+	{
+		Start(("TutoIsland", 1));
+		TutoManager tuto = TestGame.Get<TutoManager>();
+		GameObject[] Hints() => typeof(TutoManager).GetFields().Where(f => f.Name.StartsWith("tuto") && f.FieldType == typeof(GameObject)).Select(f => (GameObject)f.GetValue(tuto)).ToArray();
+		Assert.All(Hints(), h => Assert.False(h.activeSelf, h.name));
+		// Opening the islands and island 1 starts no island tutorial.
+		TestGame.Run("call IslandManager.Init");
+		TestGame.Run("wait 2");
+		TestGame.Run("call IslandManager.FlowerIsland");
+		TestGame.Run("wait 2");
+		Assert.All(Hints(), h => Assert.False(h.activeSelf, h.name));
+		Assert.False(tuto.islandPurchaseMenu.activeSelf);
+	}
+
+	[Fact]
 	public void BadgesFollowTheirKeys()
 	{
 		Start(("Notifs_Dressing", 1), ("Notifs_Costumes", 1));
 		NotifsManager n = TestGame.Get<NotifsManager>();
+		Assert.All(new[] { n.market, n.marketNew, n.marketIsland, n.dressingIsland }, b => Assert.False(b.activeSelf));
 		Assert.True(n.dressing.activeSelf);
 		TestGame.Run("call NotifsManager.InitDressingNotifs");
 		Assert.True(n.costumes.activeSelf);

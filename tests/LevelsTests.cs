@@ -71,6 +71,27 @@ public class LevelsTests
 		TestGame.Run("call LevelBonus.Skins");
 		Assert.Contains("itemCategory = Skins", TestGame.Run("show Custom"));
 		Assert.False(page != null && page.gameObject.activeInHierarchy);
+		// The reward's shortcut previews its item, skin 1 for 100 coins, on the pet.
+		TestGame.Run("wait 0.1");
+		Assert.True(TestGame.Get<Custom>().menuStore.activeSelf);
+		Assert.Equal("100", TestGame.Get<Custom>().priceLabel.text);
+		Assert.Equal("Skins_1", CharacterManager.characterManager.skin.GetTexture("_Skin")?.name);
+	}
+
+	[Fact]
+	public void AtLevelFiveTheGrowScreenShowsTheNewStage()
+	{
+		Start(("Level", 4), ("BarLevel", 1996), ("Character_Grow", 1), ("Character_BarJoy", 0.5f));
+		Assert.False(TestGame.Get<LevelManager>().levelUpBG.activeSelf);
+		TestGame.Run("call BarManager.CuddleJoy");
+		TestGame.Run("call BarManager.StopCuddleJoy");
+		TestGame.Run("call LevelManager.StopUpdateLevelBar");
+		TestGame.Run("wait 1");
+		Assert.True(TestGame.Get<LevelManager>().levelUpBG.activeSelf);
+		Assert.Equal("Grow_2", TestGame.Get<LevelUpGrowDisplay>().growLabel.text);
+		Assert.Equal(0.2f, TestGame.Get<LevelUpGrowDisplay>().growBar.value);
+		TestGame.Run("wait 8");
+		Assert.False(TestGame.Get<LevelManager>().levelUpBG.activeSelf);
 	}
 
 	[Fact]
@@ -171,6 +192,16 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void AFreeTripShowsNoWarningOnASecondStartWithinTheCountdown()
+	{
+		Start(("TravelCount", 0), ("Travel_Timer", 10000), ("Diamonds", 0), ("Time_Quit", TestGame.Ago(100)));
+		TestGame.Run("wait 1");
+		TestGame.Run("call TravelManager.Init");
+		Assert.Equal("Gratuit", TestGame.Get<TravelManager>().travelPrice.text);
+		Assert.False(TestGame.Get<TravelManager>().noDiamonds.activeSelf);
+	}
+
+	[Fact]
 	public void LikesGrowOnANewDayAndGoToTheLeaderboard()
 	{
 		UnityEngine.Random.InitState(1);
@@ -212,6 +243,7 @@ public class LevelsTests
 	public void TheDiamondShopSellsCoinsAndStickers()
 	{
 		Start(("Coins", 5), ("Stickers_Won", 2));
+		Assert.False(TestGame.Get<IDManager>().IAPNoCoins.activeSelf);
 		TestGame.Run("call IDManager.PurchaseCoins");
 		Assert.Equal(1005, Pref("Coins"));
 		Assert.Equal(40, Pref("Diamonds"));

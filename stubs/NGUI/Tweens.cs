@@ -13,6 +13,7 @@ namespace AnimationOrTween
 }
 
 /// <summary>A method picked in the inspector (a tween's onFinished): a script and a method name.</summary>
+[System.Serializable]
 public class EventDelegate
 {
 	public MonoBehaviour target;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// One reward card, set up from the rarity and item order held by CardManager. The GameObject name
@@ -266,7 +267,7 @@ public class CardItem : MonoBehaviour
                     // The old price shows the full list price. The new price is list price times
                     // promo, truncated toward zero by the int cast. For example, 1,250 coins at
                     // Legendaire gives 1250 × 0.2 = 250, and 999 coins at Rare gives 749.25, shown
-                    // as "749". "#,##0" adds group separators, which are stripped again before
+                    // as "749". "#,##0" adds group separators, which are accepted again when
                     // parsing.
                     oldPrice.text = Custom.custom.dressingSkins.priceDiamond[CardManager.cardManager.cardItemOrder].ToString("#,##0");
                     price.text = ((int)(Custom.custom.dressingSkins.priceDiamond[CardManager.cardManager.cardItemOrder] * promo)).ToString("#,##0");
@@ -742,16 +743,16 @@ public class CardItem : MonoBehaviour
         }
 
         // The price is read back from the label rather than kept as a number, so the text must
-        // stay an integer. Only the comma separator is removed. activeInHierarchy is also false
+        // stay an integer. Group separators are accepted when parsing. activeInHierarchy is also false
         // when the card itself is inactive, and in that case neither static is updated here.
         if (coinIcon.activeInHierarchy)
         {
-            priceCoins = int.Parse(price.text.Replace(",", ""));
+            priceCoins = int.Parse(price.text.Replace(",", ""), NumberStyles.AllowThousands);
             priceDiamonds = 0;
         }
         else if (diamondIcon.activeInHierarchy)
         {
-            priceDiamonds = int.Parse(price.text.Replace(",", ""));
+            priceDiamonds = int.Parse(price.text.Replace(",", ""), NumberStyles.AllowThousands);
             priceCoins = 0;
         }
         // Called only after the statics hold this card's price, since the money check runs here
@@ -780,12 +781,12 @@ public class CardItem : MonoBehaviour
         {
             // The amount is parsed from the displayed discounted price, so what is charged always
             // equals what the label shows.
-            Loader.loader.coinsSubstract = int.Parse(price.text.Replace(",", ""));
+            Loader.loader.coinsSubstract = int.Parse(price.text.Replace(",", ""), NumberStyles.AllowThousands);
             Loader.loader.CoinsImmediate();
         }
         else
         {
-            Loader.loader.diamondsSubstract = int.Parse(price.text.Replace(",", ""));
+            Loader.loader.diamondsSubstract = int.Parse(price.text.Replace(",", ""), NumberStyles.AllowThousands);
             Loader.loader.DiamondsImmediate();
         }
 

@@ -74,7 +74,7 @@ public class DressingCollars : MonoBehaviour
 			{
 				this.OpenUnlockMenu();
 			}
-			else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingCollars.itemOrder])
+			else if (this.islandRequired[DressingCollars.itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingCollars.itemOrder])
 			{
 				// A negative coin price marks a free gift item; it is handed to another flow
 				// rather than bought here.

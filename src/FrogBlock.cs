@@ -74,6 +74,7 @@ public class FrogBlock : MonoBehaviour
 
     public void ToOriginal()
     {
+        isRotated = false;
         transform.DORotate(new Vector3(0, 0, 0), 0.5f).OnStart(ColorRevert);
     }
 

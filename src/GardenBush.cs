@@ -300,6 +300,12 @@ public class GardenBush : MonoBehaviour
 			}
 			
 			Custom.custom.priceLabel.enabled = true;
+			
+			if(levelBoost[itemOrder] == 0 && !Custom.custom.levelBoostAnimation.isPlaying) {
+				
+				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
+				
+			}
 			NGUITools.SetActive(Custom.custom.purchaseButton, true);
 			
 			if(levelBoost[itemOrder] != 0) {

@@ -273,6 +273,10 @@ public class HomeLamp : MonoBehaviour
                 NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
                 Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder];
             }
+            else if (!Custom.custom.levelBoostAnimation.isPlaying)
+            {
+                NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
+            }
 
             if (priceCoin[itemOrder] < 0)
             {

@@ -109,7 +109,7 @@ public class LevelBonus : MonoBehaviour {
 	{
 		Sound.sound.Button ();
 		Destroy ();
-		if (int.Parse (level.text) < 100)
+		if (int.Parse (level.text) <= 100)
 		{
 			LevelManager.levelManager.levelPrefab = 100;
 			Loader.loader.LevelBonusGraphics (int.Parse (level.text) - 1);

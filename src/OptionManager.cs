@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,8 @@ public class OptionManager : MonoBehaviour
 
 	public OptionManager optionsGO;
 	public static OptionManager options;
+
+	private bool leftApp;
 
 	void Awake()
 	{
@@ -101,16 +104,31 @@ public class OptionManager : MonoBehaviour
 
 	public void Facebook()
 	{
-		float timer = Time.timeSinceLevelLoad;
+		leftApp = false;
 
 		Application.OpenURL("fb://page/000000000000000");
 
-		if (Time.timeSinceLevelLoad - timer >= 5)
-		{
-			Application.OpenURL("http://www.facebook.com/ExampleGamePage");
-		}
+		StartCoroutine(OpenPageFallback());
 
 		// The "like" flag is set whenever this runs, whichever link opened.
 		PlayerPrefs.SetInt("like", 1);
+	}
+
+	void OnApplicationPause(bool paused)
+	{
+		if (paused)
+		{
+			leftApp = true;
+		}
+	}
+
+	private IEnumerator OpenPageFallback()
+	{
+		yield return new WaitForSeconds(5);
+
+		if (!leftApp)
+		{
+			Application.OpenURL("http://www.facebook.com/ExampleGamePage");
+		}
 	}
 }

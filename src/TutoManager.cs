@@ -353,10 +353,13 @@ public class TutoManager : MonoBehaviour {
 	}
 
 	public void TutoShowerBath () {
-		// If the pet is already clean, neither the shower hint appears nor input is unblocked.
+		// If the pet is already clean, the shower hint is skipped and the sponge hint is hidden;
+		// the wash's DisableTutoShowerBath already leads on to the drag-out step.
 		if(DirtManager.dirt.isDirt){
 			NGUITools.SetActive(Loader.loader.disableInput, false);
 			NGUITools.SetActive(tutoShowerBath, true);
+			NGUITools.SetActive(tutoSpongeBath, false);
+		} else {
 			NGUITools.SetActive(tutoSpongeBath, false);
 		}
 	}
@@ -578,6 +581,7 @@ public class TutoManager : MonoBehaviour {
 
 	void EnableTutoAnimalCard() {
 		NGUITools.SetActive(tutoAnimalCard, true);
+		NGUITools.SetActive(Loader.loader.disableInput, false);
 	}
 
 	public void DisableTutoAnimalCard() {

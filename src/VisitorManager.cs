@@ -491,6 +491,7 @@ public class VisitorManager : MonoBehaviour {
 					// match, the slot keeps its previous value.
 					if (VisitorCustom.custom.dressingCostumes.islandRequired [i] == Controller.islandIndex) {
 						VisitorDressingCostumes.randomCharacter = i;
+						randomCostumes = i;
 						break;
 					}
 				}
@@ -624,6 +625,7 @@ public class VisitorManager : MonoBehaviour {
 				for (int i = 0; i < VisitorCustom.custom.dressingOutfits.islandRequired.Length; i++) {
 					if (VisitorCustom.custom.dressingOutfits.islandRequired [i] == Controller.islandIndex) {
 						VisitorDressingOutfits.randomCharacter = i;
+						randomOutfits = i;
 						break;
 					}
 				}
@@ -777,6 +779,7 @@ public class VisitorManager : MonoBehaviour {
 			for (int i = 0; i < VisitorCustom.custom.dressingCostumes.islandRequired.Length; i++) {
 				if (VisitorCustom.custom.dressingCostumes.islandRequired [i] == Controller.islandIndex) {
 					VisitorDressingCostumes.randomCharacter = i;
+					randomCostumes = i;
 					break;
 				}
 			}
@@ -836,6 +839,7 @@ public class VisitorManager : MonoBehaviour {
 			for (int i = 0; i < VisitorCustom.custom.dressingOutfits.islandRequired.Length; i++) {
 				if (VisitorCustom.custom.dressingOutfits.islandRequired [i] == Controller.islandIndex) {
 					VisitorDressingOutfits.randomCharacter = i;
+					randomOutfits = i;
 					break;
 				}
 			}

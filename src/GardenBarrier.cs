@@ -336,6 +336,8 @@ public class GardenBarrier : MonoBehaviour
 				NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder];
 				
+			} else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
 			}
 			
 			if(priceCoin[itemOrder] < 0) {

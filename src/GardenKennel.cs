@@ -228,11 +228,13 @@ public class GardenKennel : MonoBehaviour {
             Custom.custom.priceLabel.enabled = true;
             NGUITools.SetActive(Custom.custom.purchaseButton, true);
 
-            // The boost panel is only switched on here. The owned branch hides it unless its
-            // animation is still playing.
+            // The boost panel shows this item's boost, or is hidden for an item without one unless
+            // its animation is still playing.
             if (levelBoost[itemOrder] != 0) {
                 NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
                 Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder].ToString();
+            } else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+                NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
             }
             //PRICE
             if (priceCoin[itemOrder] < 0)

@@ -219,6 +219,8 @@ public class GardenPath : MonoBehaviour {
             if (levelBoost[itemOrder] != 0) {
                 NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
                 Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder].ToString();
+            } else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+                NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
             }
             //PRICE
             if (priceCoin[itemOrder] < 0)

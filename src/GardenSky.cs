@@ -292,6 +292,8 @@ public class GardenSky : MonoBehaviour {
 				NGUITools.SetActive( Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder].ToString();
 
+			} else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
 			}
 
 			if ( priceCoin[itemOrder] < 0 ){

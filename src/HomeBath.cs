@@ -244,6 +244,10 @@ public class HomeBath : MonoBehaviour
 				NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder];
 			}
+			else if (!Custom.custom.levelBoostAnimation.isPlaying)
+			{
+				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
+			}
 			if (priceCoin[itemOrder] < 0)
 			{
 				Custom.custom.priceLabel.text = Localization.Get("Gratuit");

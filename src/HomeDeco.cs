@@ -239,6 +239,8 @@ public class HomeDeco : MonoBehaviour {
 			if (levelBoost [itemOrder] != 0) {
 				NGUITools.SetActive (Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost [itemOrder].ToString ();
+			} else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+				NGUITools.SetActive (Custom.custom.levelBoostMenu, false);
 			}
 			if (priceCoin [itemOrder] < 0) {
 				Custom.custom.priceLabel.text = Localization.Get ("Gratuit");

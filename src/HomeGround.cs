@@ -301,6 +301,10 @@ public class HomeGround : MonoBehaviour
                 // Appending a float to a string uses the current culture's number format.
                 Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder];
             }
+            else if (!Custom.custom.levelBoostAnimation.isPlaying)
+            {
+                NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
+            }
 
             if (priceCoin[itemOrder] < 0)
             {

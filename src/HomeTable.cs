@@ -287,6 +287,10 @@ public class HomeTable : MonoBehaviour
 				NGUITools.SetActive (Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder].ToString();
 			}
+			else if (!Custom.custom.levelBoostAnimation.isPlaying)
+			{
+				NGUITools.SetActive (Custom.custom.levelBoostMenu, false);
+			}
 			
 			if(priceCoin[itemOrder] < 0)
 			{

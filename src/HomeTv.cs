@@ -258,6 +258,8 @@ public class HomeTv : MonoBehaviour
 			if (levelBoost [itemOrder] != 0) {
 				NGUITools.SetActive (Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost [itemOrder];
+			} else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+				NGUITools.SetActive (Custom.custom.levelBoostMenu, false);
 			}
 			
 			if (priceCoin [itemOrder] < 0) {

@@ -244,6 +244,8 @@ public class HomeWall : MonoBehaviour
 			if (levelBoost [itemOrder] != 0) {
 				NGUITools.SetActive (Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost [itemOrder];
+			} else if (!Custom.custom.levelBoostAnimation.isPlaying) {
+				NGUITools.SetActive (Custom.custom.levelBoostMenu, false);
 			}
 			
 			if (priceCoin [itemOrder] < 0) {

@@ -64,7 +64,7 @@ public class DressingCheeks : MonoBehaviour
             }
             else
             {
-                if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+                if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
                 {
                     // A negative coin price marks a free gift.
                     if (priceCoin[itemOrder] < 0)

@@ -146,7 +146,7 @@ public class DressingCostumes : MonoBehaviour
 			{
 				OpenUnlockMenu();
 			}
-			else if (Int32.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+			else if (islandRequired[itemOrder] != 0 || Int32.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
 			{
 				// A negative coin price marks a free gift item.
 				if (priceCoin[itemOrder] < 0)

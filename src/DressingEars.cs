@@ -65,7 +65,7 @@ public class DressingEars : MonoBehaviour
 		{
 			this.OpenUnlockMenu();
 		}
-		else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingEars.itemOrder])
+		else if (this.islandRequired[DressingEars.itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingEars.itemOrder])
 		{
 			// A negative coin price marks a free gift item. It only sets IDManager.customName and
 			// neither buys nor equips here.

@@ -50,7 +50,7 @@ public class DressingEyelids : MonoBehaviour
 		{
 			this.OpenUnlockMenu();
 		}
-		else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingEyelids.itemOrder])
+		else if (this.islandRequired[DressingEyelids.itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingEyelids.itemOrder])
 		{
 			// A negative coin price means a gift. It only records the name and does not buy.
 			if (this.priceCoin[DressingEyelids.itemOrder] < 0)

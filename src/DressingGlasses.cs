@@ -66,7 +66,7 @@ public class DressingGlasses : MonoBehaviour {
 			if (islandRequired [itemOrder] != 0 && PlayerPrefs.GetInt ("Island" + islandRequired [itemOrder]) == 0) {
 				OpenUnlockMenu ();
 			} else {
-				if (int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
+				if (islandRequired [itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
 					if (priceCoin [itemOrder] < 0) {
 
 						ItemFree ();

@@ -232,7 +232,7 @@ public class DressingHairs : MonoBehaviour
             {
                 OpenUnlockMenu();
             }
-            else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+            else if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
             {
                 // A negative coin price marks a free or gift item.
                 if (priceCoin[itemOrder] < 0)

@@ -107,7 +107,7 @@ public GameObject parent;
 
 			// This parses the displayed level label, so the label text must always hold a plain
 			// integer or this call throws.
-			if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])	// Check if we have the level
+			if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])	// Check if we have the level
 			{
 				if (priceCoin[itemOrder] < 0)
 				{

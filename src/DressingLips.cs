@@ -67,7 +67,7 @@ void Awake()
 			}
 
 			// Parses the level label text, which must always hold an integer.
-			if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])	// Check if we have the level
+			if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])	// Check if we have the level
 			{
 				if (priceCoin[itemOrder] < 0)
 				{

@@ -88,7 +88,7 @@ public class DressingOutfits : MonoBehaviour
 
             else
             {
-                if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+                if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
                 {
                     // A negative coin price marks a free item; it only records the category and
                     // does not grant the outfit.

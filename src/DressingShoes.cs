@@ -59,7 +59,7 @@ public class DressingShoes : MonoBehaviour
 			{
 				this.OpenUnlockMenu();
 			}
-			else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingShoes.itemOrder])
+			else if (this.islandRequired[DressingShoes.itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingShoes.itemOrder])
 			{
 				// A negative coin price marks the item as a gift. It only records the category
 				// here and does not equip the item.

@@ -43,7 +43,7 @@ public class DressingSkins : MonoBehaviour
 			{
 				this.OpenUnlockMenu();
 			}
-			else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingSkins.itemOrder])
+			else if (this.islandRequired[DressingSkins.itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= this.levelRequired[DressingSkins.itemOrder])
 			{
 				// A negative coin price is a gift. It only records the category and does not
 				// equip.

@@ -83,7 +83,7 @@ public class GardenBarrier : MonoBehaviour
 				
 				// The level is parsed from the on-screen label, so that label must always hold a
 				// plain integer or int.Parse throws.
-				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
+				if(islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
 					
 					// A gift item is not equipped here; it only records which category was asked
 					// for.

@@ -75,7 +75,7 @@ public class GardenBush : MonoBehaviour
 			} else {
 				
 				// The level label must hold a plain integer, or int.Parse throws.
-				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
+				if(islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
 					
 					if(priceCoin[itemOrder] < 0) {
 						

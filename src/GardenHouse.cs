@@ -56,7 +56,7 @@ public class GardenHouse : MonoBehaviour {
 			}else{
 				// The player level is read back from the label text, so the label must always hold
 				// a plain integer or int.Parse throws.
-				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]){ // Level good
+				if(islandRequired[itemOrder]!=0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]){ // Level good
 					// A negative coin price marks a free gift item.
 					if(priceCoin[itemOrder] < 0){ // Free item
 						ItemFree();

@@ -55,7 +55,7 @@ public class GardenPath : MonoBehaviour {
             if (islandRequired[itemOrder] != 0 && PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 0) {
                 OpenUnlockMenu();
             }
-            else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
+            else if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
                 // A negative coin price marks a gift item.
                 if (priceCoin[itemOrder] < 0) {
                     ItemFree();

@@ -62,7 +62,7 @@ public class GardenPlane : MonoBehaviour {
 
 			}
 
-			if( int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] ) {
+			if( islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] ) {
 
 				// A negative coin price marks a free item, which starts the reward flow rather
 				// than being bought here.

@@ -56,7 +56,7 @@ public class GardenSky : MonoBehaviour {
 
 			}
 
-			if( int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] ) {
+			if( islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] ) {
 
 				// A negative coin price marks a free item, which goes to the reward flow.
 				if( priceCoin[itemOrder] < 0 ){

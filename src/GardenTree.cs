@@ -57,7 +57,7 @@ public class GardenTree : MonoBehaviour
 			{
 				OpenUnlockMenu();
 			}
-			else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+			else if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
 			{
 				// A negative coin price marks a free item; only a name is recorded here and
 				// nothing is granted in this method.

@@ -58,7 +58,7 @@ public class HomeBath : MonoBehaviour
 			{
 				OpenUnlockMenu();
 			}
-			else if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+			else if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
 			{
 				// A negative coin price means free; this only records the page name.
 				if (priceCoin[itemOrder] < 0)

@@ -53,7 +53,7 @@ public class HomeCarpet : MonoBehaviour {
 			if(islandRequired[itemOrder] != 0 && PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 0) {
 				OpenUnlockMenu ();
 			}
-			else if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
+			else if(islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
 				// A negative coin price marks a gift item; it is only flagged through ItemFree and
 				// not saved here.
 				if(priceCoin[itemOrder] < 0) {

@@ -48,7 +48,7 @@ public class HomeChair : MonoBehaviour {
 			if(islandRequired[itemOrder] != 0 && PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 0) {
 				OpenUnlockMenu ();
 			}
-			else if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
+			else if(islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder]) {
 				// A negative coin price marks a gift; a price of 0 means the chair is sold for
 				// gems only.
 				if(priceCoin[itemOrder] < 0) {

@@ -67,7 +67,7 @@ public class HomeDeco : MonoBehaviour {
 			else {
 				// The level is read back from a UI label, so int.Parse throws if that label ever
 				// holds non-numeric text.
-				if (int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
+				if (islandRequired [itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
 					if (priceCoin [itemOrder] < 0) {
 						ItemFree ();
 					}

@@ -53,7 +53,7 @@ public class HomeFood : MonoBehaviour {
 			}
 			else {
 				// int.Parse on the level label throws if that text is not numeric.
-				if (int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
+				if (islandRequired [itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
 					if (priceCoin [itemOrder] < 0) {
 						ItemFree ();
 					}

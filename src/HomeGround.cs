@@ -76,7 +76,7 @@ public class HomeGround : MonoBehaviour
             {
                 // The current level is read from the on-screen label text; int.Parse throws if
                 // that label does not hold a plain integer.
-                if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+                if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
                 {
                     // A free item is not granted here; ItemFree only records which controller made
                     // the request.

@@ -63,7 +63,7 @@ public class HomeLamp : MonoBehaviour
             else
             {
                 // int.Parse of the level label throws if the label is not a plain integer.
-                if (int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+                if (islandRequired[itemOrder] != 0 || int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
                 {
                     // Free lamps only record the controller name here; nothing is granted in this
                     // method.

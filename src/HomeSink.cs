@@ -74,7 +74,7 @@ public class HomeSink : MonoBehaviour
 			{
 				// The current level is parsed from a UI label. A label that is not a plain integer
 				// makes int.Parse throw.
-				if(int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
+				if(islandRequired[itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder])
 				{
 					// A negative coin price marks a free gift item. Zero means the item is priced
 					// in gems instead.

@@ -63,7 +63,7 @@ public class HomeTv : MonoBehaviour
 			else {
 				// The level is read back from the label text, so int.Parse throws if that label
 				// ever holds anything but digits.
-				if (int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
+				if (islandRequired [itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
 					// Free
 					if (priceCoin [itemOrder] < 0) {
 						ItemFree ();

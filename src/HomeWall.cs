@@ -61,7 +61,7 @@ public class HomeWall : MonoBehaviour
 			else {
 				// The level is parsed from the label text; this throws if the text is not an
 				// integer.
-				if (int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
+				if (islandRequired [itemOrder] != 0 || int.Parse (Loader.loader.levelCurrentLabel.text) >= levelRequired [itemOrder]) {
                     // Free
                     if (priceCoin[itemOrder] < 0) {
                         ItemFree();

@@ -252,6 +252,11 @@ public class CustomTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Custom_WallInit"));
 		Assert.Equal(1, PlayerPrefs.GetInt("homeDesigner"));
 		Assert.Equal("Wall_1", custom.homeWall.Parent.transform.Cast<Transform>().Single().name);
+		TestGame.Run("wait 1.1");
+		TestGame.Run("call Custom.Tv");
+		Tap("Tv_1");
+		Tap("Tv_5");
+		Assert.False(custom.levelBoostMenu.activeSelf);
 		TestGame.Run("call Custom.QuitDecoHome");
 		Assert.True(Shows("AnimationManager", "isDecoHome = True"));
 		TestGame.Run("call Custom.DestroyHome");

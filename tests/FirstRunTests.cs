@@ -227,6 +227,8 @@ public class FirstRunTests : IDisposable
 		TestGame.Run("call OptionManager.Eula");
 		Assert.Equal(1, PlayerPrefs.GetInt("like"));
 		Assert.Contains("https://www.lordanex.example/Eula_EN.html", Application.openedURLs);
+		TestGame.Run("wait 5.1");
+		Assert.Contains("http://www.facebook.com/ExampleGamePage", Application.openedURLs);
 		TestGame.Run("call RateManager.Rate");
 		Assert.Single(StoreReview.requests);
 	}

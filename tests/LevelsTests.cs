@@ -79,6 +79,16 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void BackFromLevelOneHundredOpensLevelNinetyNinesOwnPage()
+	{
+		Start(("Level", 100));
+		TestGame.Run("call LevelManager.ShowBonus");
+		TestGame.Run("call LevelBonus.Previous");
+		Assert.Equal("99", TestGame.Get<LevelBonus>().name);
+		Assert.Equal("99", TestGame.Get<LevelBonus>().level.text);
+	}
+
+	[Fact]
 	public void AtLevelFiveTheGrowScreenShowsTheNewStage()
 	{
 		Start(("Level", 4), ("BarLevel", 1996), ("Character_Grow", 1), ("Character_BarJoy", 0.5f));

@@ -246,7 +246,9 @@ public class MarketTests
 	public void TheTutorialCardsSkinIsChosenForPetOneAndKept()
 	{
 		Start(("Island1", 1));
-		Run("call AnimalManager.EnableMission1", "call MissionOrder.Mission", "call DressingAnimal.Skins", "wait 1", "call Loader.IslandOpen", "wait 2",
+		Run("call AnimalManager.EnableMission1", "call MissionOrder.Mission", "call DressingAnimal.Skins", "wait 1");
+		Assert.False(Loader.loader.disableInput.activeSelf);
+		Run("call Loader.IslandOpen", "wait 2",
 			"call IslandManager.FlowerIsland", "call CardManager.OpenCard", "wait 1.3", "call CardItem.AnimalReward",
 			"call DressingAnimal.Skins", "call AnimalItem.Preview", "call DressingAnimal.Select");
 		Assert.Equal(4, Int("Animal_1SkinsInit"));

@@ -10,8 +10,7 @@ public class Loader : MonoBehaviour
 		Controller.isGame = false;
 		Controller.isVisitor = false;
 		// Only a stored 1 mutes. A missing key reads as 0, so sound plays.
-		bool flag = PlayerPrefs.GetInt("Mute") == 1;
-		if (flag)
+		if (PlayerPrefs.GetInt("Mute") == 1)
 		{
 			AudioListener.pause = true;
 		}
@@ -46,11 +45,9 @@ public class Loader : MonoBehaviour
 	{
 		// Only one particle can exist at a time. A request made while one is alive is dropped, not
 		// queued.
-		bool flag = this.particle == null;
-		if (flag)
+		if (this.particle == null)
 		{
-			GameObject gameObject = Resources.Load("Particles/Particle - " + particleName) as GameObject;
-			this.particle = NGUITools.AddChild(this.particleParent, gameObject);
+			this.particle = NGUITools.AddChild(this.particleParent, Resources.Load("Particles/Particle - " + particleName) as GameObject);
 			// Invoke finds the method by its string name, so renaming DestroyParticle silently
 			// stops the cleanup.
 			base.Invoke("DestroyParticle", 1f);
@@ -280,18 +277,16 @@ public class Loader : MonoBehaviour
 
 	public void MakeUpGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/MakeUp/Graphics") as GameObject;
 		// Each call adds another child, but the field keeps only the newest one. Destroy removes
 		// only that one.
-		this.makeUpGraphics = NGUITools.AddChild(this.makeUpParent, gameObject);
+		this.makeUpGraphics = NGUITools.AddChild(this.makeUpParent, Resources.Load("Background/MakeUp/Graphics") as GameObject);
 	}
 
 	public void MakeUpGraphicsDestroy()
 	{
 		// The Destroy methods are no-ops when nothing was loaded. Resources.UnloadUnusedAssets
 		// frees only assets that nothing else still references.
-		bool flag = this.makeUpGraphics != null;
-		if (flag)
+		if (this.makeUpGraphics != null)
 		{
 			NGUITools.Destroy(this.makeUpGraphics);
 			Resources.UnloadUnusedAssets();
@@ -300,14 +295,12 @@ public class Loader : MonoBehaviour
 
 	public void GameGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Game/Graphics") as GameObject;
-		this.gameGraphics = NGUITools.AddChild(this.gameParent, gameObject);
+		this.gameGraphics = NGUITools.AddChild(this.gameParent, Resources.Load("Background/Game/Graphics") as GameObject);
 	}
 
 	public void GameGraphicsDestroy()
 	{
-		bool flag = this.gameGraphics != null;
-		if (flag)
+		if (this.gameGraphics != null)
 		{
 			NGUITools.Destroy(this.gameGraphics);
 			Resources.UnloadUnusedAssets();
@@ -316,14 +309,12 @@ public class Loader : MonoBehaviour
 
 	public void AlbumGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Album/Graphics") as GameObject;
-		this.albumGraphics = NGUITools.AddChild(this.albumParent, gameObject);
+		this.albumGraphics = NGUITools.AddChild(this.albumParent, Resources.Load("Background/Album/Graphics") as GameObject);
 	}
 
 	public void AlbumGraphicsDestroy()
 	{
-		bool flag = this.albumGraphics != null;
-		if (flag)
+		if (this.albumGraphics != null)
 		{
 			NGUITools.Destroy(this.albumGraphics);
 			Resources.UnloadUnusedAssets();
@@ -332,14 +323,12 @@ public class Loader : MonoBehaviour
 
 	public void DressingGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Dressing/Graphics") as GameObject;
-		this.dressingGraphics = NGUITools.AddChild(this.dressingParent, gameObject);
+		this.dressingGraphics = NGUITools.AddChild(this.dressingParent, Resources.Load("Background/Dressing/Graphics") as GameObject);
 	}
 
 	public void DressingGraphicsDestroy()
 	{
-		bool flag = this.dressingGraphics != null;
-		if (flag)
+		if (this.dressingGraphics != null)
 		{
 			NGUITools.Destroy(this.dressingGraphics);
 			Resources.UnloadUnusedAssets();
@@ -348,14 +337,12 @@ public class Loader : MonoBehaviour
 
 	public void MarketGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Market/Graphics") as GameObject;
-		this.marketGraphics = NGUITools.AddChild(this.marketParent, gameObject);
+		this.marketGraphics = NGUITools.AddChild(this.marketParent, Resources.Load("Background/Market/Graphics") as GameObject);
 	}
 
 	public void MarketGraphicsDestroy()
 	{
-		bool flag = this.marketGraphics != null;
-		if (flag)
+		if (this.marketGraphics != null)
 		{
 			NGUITools.Destroy(this.marketGraphics);
 			Resources.UnloadUnusedAssets();
@@ -364,14 +351,12 @@ public class Loader : MonoBehaviour
 
 	public void PotionsGraphics()
 	{
-		GameObject gameObject = Resources.Load("Potions/Graphics") as GameObject;
-		this.potionsGraphics = NGUITools.AddChild(this.potionsParent, gameObject);
+		this.potionsGraphics = NGUITools.AddChild(this.potionsParent, Resources.Load("Potions/Graphics") as GameObject);
 	}
 
 	public void PotionsGraphicsDestroy()
 	{
-		bool flag = this.potionsGraphics != null;
-		if (flag)
+		if (this.potionsGraphics != null)
 		{
 			NGUITools.Destroy(this.potionsGraphics);
 			Resources.UnloadUnusedAssets();
@@ -382,14 +367,12 @@ public class Loader : MonoBehaviour
 	{
 		// The prefab path depends on MarketFood.islandOrder at call time. Example: order 2 loads
 		// "Islands/Market/Island2".
-		GameObject gameObject = Resources.Load("Islands/Market/Island" + MarketFood.islandOrder) as GameObject;
-		this.marketIslandGraphics = NGUITools.AddChild(this.marketIslandParent, gameObject);
+		this.marketIslandGraphics = NGUITools.AddChild(this.marketIslandParent, Resources.Load("Islands/Market/Island" + MarketFood.islandOrder) as GameObject);
 	}
 
 	public void MarketIslandGraphicsDestroy()
 	{
-		bool flag = this.marketIslandGraphics != null;
-		if (flag)
+		if (this.marketIslandGraphics != null)
 		{
 			NGUITools.Destroy(this.marketIslandGraphics);
 			Resources.UnloadUnusedAssets();
@@ -406,8 +389,7 @@ public class Loader : MonoBehaviour
 
 	public void WheelGraphicsDestroy()
 	{
-		bool flag = this.wheelAtlas != null;
-		if (flag)
+		if (this.wheelAtlas != null)
 		{
 			// Both the material link and the atlas field are cleared, so the unload below can
 			// reclaim the textures.
@@ -419,14 +401,12 @@ public class Loader : MonoBehaviour
 
 	public void IntroGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Intro/Graphics") as GameObject;
-		this.introGraphics = NGUITools.AddChild(this.introParent, gameObject);
+		this.introGraphics = NGUITools.AddChild(this.introParent, Resources.Load("Background/Intro/Graphics") as GameObject);
 	}
 
 	public void IntroGraphicsDestroy()
 	{
-		bool flag = this.introGraphics != null;
-		if (flag)
+		if (this.introGraphics != null)
 		{
 			NGUITools.Destroy(this.introGraphics);
 			Resources.UnloadUnusedAssets();
@@ -435,14 +415,12 @@ public class Loader : MonoBehaviour
 
 	public void PlantsGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Plants/Graphics") as GameObject;
-		this.plantsGraphics = NGUITools.AddChild(this.plantsParent, gameObject);
+		this.plantsGraphics = NGUITools.AddChild(this.plantsParent, Resources.Load("Background/Plants/Graphics") as GameObject);
 	}
 
 	public void PlantsGraphicsDestroy()
 	{
-		bool flag = this.plantsGraphics != null;
-		if (flag)
+		if (this.plantsGraphics != null)
 		{
 			NGUITools.Destroy(this.plantsGraphics);
 			Resources.UnloadUnusedAssets();
@@ -451,14 +429,12 @@ public class Loader : MonoBehaviour
 
 	public void DecoGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Deco/Graphics") as GameObject;
-		this.decoGraphics = NGUITools.AddChild(this.decoParent, gameObject);
+		this.decoGraphics = NGUITools.AddChild(this.decoParent, Resources.Load("Background/Deco/Graphics") as GameObject);
 	}
 
 	public void DecoGraphicsDestroy()
 	{
-		bool flag = this.decoGraphics != null;
-		if (flag)
+		if (this.decoGraphics != null)
 		{
 			NGUITools.Destroy(this.decoGraphics);
 			Resources.UnloadUnusedAssets();
@@ -467,14 +443,12 @@ public class Loader : MonoBehaviour
 
 	public void AnimalGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Animal/Graphics") as GameObject;
-		this.animalGraphics = NGUITools.AddChild(this.animalParent, gameObject);
+		this.animalGraphics = NGUITools.AddChild(this.animalParent, Resources.Load("Background/Animal/Graphics") as GameObject);
 	}
 
 	public void AnimalGraphicsDestroy()
 	{
-		bool flag = this.animalGraphics != null;
-		if (flag)
+		if (this.animalGraphics != null)
 		{
 			NGUITools.Destroy(this.animalGraphics);
 			Resources.UnloadUnusedAssets();
@@ -489,8 +463,7 @@ public class Loader : MonoBehaviour
 
 	public void GamesIconsGraphicsDestroy()
 	{
-		bool flag = this.gamesIconsAtlas != null;
-		if (flag)
+		if (this.gamesIconsAtlas != null)
 		{
 			this.gamesIconsAtlas.spriteMaterial = null;
 			this.gamesIconsAtlas = null;
@@ -506,8 +479,7 @@ public class Loader : MonoBehaviour
 
 	public void PlantsIconGraphicsDestroy()
 	{
-		bool flag = this.plantsAtlas != null;
-		if (flag)
+		if (this.plantsAtlas != null)
 		{
 			this.plantsAtlas.spriteMaterial = null;
 			this.plantsAtlas = null;
@@ -525,8 +497,7 @@ public class Loader : MonoBehaviour
 
 	public void PreviewGraphicsDestroy()
 	{
-		bool flag = this.previewAtlas != null;
-		if (flag)
+		if (this.previewAtlas != null)
 		{
 			this.previewAtlas.spriteMaterial = null;
 			this.previewAtlas = null;
@@ -540,22 +511,19 @@ public class Loader : MonoBehaviour
 	/// </summary>
 	public void BonusGraphics(string preview)
 	{
-		bool flag = this.bonus1Atlas == null;
-		if (flag)
+		if (this.bonus1Atlas == null)
 		{
 			this.Bonus1Graphics(preview);
 		}
 		else
 		{
-			bool flag2 = this.bonus2Atlas == null;
-			if (flag2)
+			if (this.bonus2Atlas == null)
 			{
 				this.Bonus2Graphics(preview);
 			}
 			else
 			{
-				bool flag3 = this.bonus3Atlas == null;
-				if (flag3)
+				if (this.bonus3Atlas == null)
 				{
 					this.Bonus3Graphics(preview);
 				}
@@ -583,20 +551,17 @@ public class Loader : MonoBehaviour
 
 	public void BonusGraphicsDestroy()
 	{
-		bool flag = this.bonus1Atlas != null;
-		if (flag)
+		if (this.bonus1Atlas != null)
 		{
 			this.bonus1Atlas.spriteMaterial = null;
 			this.bonus1Atlas = null;
 		}
-		bool flag2 = this.bonus2Atlas != null;
-		if (flag2)
+		if (this.bonus2Atlas != null)
 		{
 			this.bonus2Atlas.spriteMaterial = null;
 			this.bonus2Atlas = null;
 		}
-		bool flag3 = this.bonus3Atlas != null;
-		if (flag3)
+		if (this.bonus3Atlas != null)
 		{
 			this.bonus3Atlas.spriteMaterial = null;
 			this.bonus3Atlas = null;
@@ -613,8 +578,7 @@ public class Loader : MonoBehaviour
 
 	public void AnimalIconGraphicsDestroy()
 	{
-		bool flag = this.animalAtlas != null;
-		if (flag)
+		if (this.animalAtlas != null)
 		{
 			this.animalAtlas.spriteMaterial = null;
 			this.animalAtlas = null;
@@ -626,26 +590,22 @@ public class Loader : MonoBehaviour
 	{
 		// The island comes from Controller.islandIndex when the method is called.
 		// IslandsMenuUnlockGraphics takes the index as a parameter instead.
-		GameObject gameObject = Resources.Load("Islands/MenuSec/Island" + Controller.islandIndex) as GameObject;
-		this.islandsMenuGraphics = NGUITools.AddChild(this.islandsMenuSecParent, gameObject);
+		this.islandsMenuGraphics = NGUITools.AddChild(this.islandsMenuSecParent, Resources.Load("Islands/MenuSec/Island" + Controller.islandIndex) as GameObject);
 	}
 
 	public void IslandsMenuUnlockGraphics(int islandIndex)
 	{
-		GameObject gameObject = Resources.Load("Islands/MenuLock/Island" + islandIndex) as GameObject;
-		this.islandsMenuUnlockGraphics = NGUITools.AddChild(this.islandsMenuUnlockParent, gameObject);
+		this.islandsMenuUnlockGraphics = NGUITools.AddChild(this.islandsMenuUnlockParent, Resources.Load("Islands/MenuLock/Island" + islandIndex) as GameObject);
 	}
 
 	public void IslandsBonusGraphics()
 	{
-		GameObject gameObject = Resources.Load("Islands/Unlocked/Island" + Controller.islandIndex) as GameObject;
-		this.islandsMenuGraphics = NGUITools.AddChild(this.islandsBonusParent, gameObject);
+		this.islandsMenuGraphics = NGUITools.AddChild(this.islandsBonusParent, Resources.Load("Islands/Unlocked/Island" + Controller.islandIndex) as GameObject);
 	}
 
 	public void IslandsMenuGraphicsDestroy()
 	{
-		bool flag = this.islandsMenuGraphics != null;
-		if (flag)
+		if (this.islandsMenuGraphics != null)
 		{
 			NGUITools.Destroy(this.islandsMenuGraphics);
 			Resources.UnloadUnusedAssets();
@@ -654,8 +614,7 @@ public class Loader : MonoBehaviour
 
 	public void IslandsMenuUnlockGraphicsDestroy()
 	{
-		bool flag = this.islandsMenuUnlockGraphics != null;
-		if (flag)
+		if (this.islandsMenuUnlockGraphics != null)
 		{
 			NGUITools.Destroy(this.islandsMenuUnlockGraphics);
 			Resources.UnloadUnusedAssets();
@@ -665,14 +624,12 @@ public class Loader : MonoBehaviour
 	public void LevelBonusGraphics(int levelIndex)
 	{
 		// Example: levelIndex 3 loads "Level/3".
-		GameObject gameObject = Resources.Load("Level/" + levelIndex) as GameObject;
-		this.levelBonusGraphics = NGUITools.AddChild(this.levelBonusParent, gameObject);
+		this.levelBonusGraphics = NGUITools.AddChild(this.levelBonusParent, Resources.Load("Level/" + levelIndex) as GameObject);
 	}
 
 	public void LevelBonusGraphicsDestroy()
 	{
-		bool flag = this.levelBonusGraphics != null;
-		if (flag)
+		if (this.levelBonusGraphics != null)
 		{
 			NGUITools.Destroy(this.levelBonusGraphics);
 			Resources.UnloadUnusedAssets();
@@ -681,14 +638,12 @@ public class Loader : MonoBehaviour
 
 	public void SubscriptionGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/Subscription/Graphics") as GameObject;
-		this.subscriptionGraphics = NGUITools.AddChild(this.subscriptionParent, gameObject);
+		this.subscriptionGraphics = NGUITools.AddChild(this.subscriptionParent, Resources.Load("Background/Subscription/Graphics") as GameObject);
 	}
 
 	public void SubscriptionGraphicsDestroy()
 	{
-		bool flag = this.subscriptionGraphics != null;
-		if (flag)
+		if (this.subscriptionGraphics != null)
 		{
 			NGUITools.Destroy(this.subscriptionGraphics);
 			Resources.UnloadUnusedAssets();
@@ -706,8 +661,7 @@ public class Loader : MonoBehaviour
 		}
 		this.islandsAtlas = (Resources.Load("Atlas/Islands/Islands", typeof(NGUIAtlas)) as NGUIAtlas);
 		this.islandsAtlas.spriteMaterial = (Resources.Load("Atlas/Islands/Islands", typeof(Material)) as Material);
-		GameObject gameObject = Resources.Load("Background/Islands/Graphics") as GameObject;
-		this.islandsGraphics = NGUITools.AddChild(this.islandsParent, gameObject);
+		this.islandsGraphics = NGUITools.AddChild(this.islandsParent, Resources.Load("Background/Islands/Graphics") as GameObject);
 	}
 
 	public void IslandsGraphicsDestroy()
@@ -717,14 +671,12 @@ public class Loader : MonoBehaviour
 		{
 			NGUITools.Destroy(this.plane[i]);
 		}
-		bool flag = this.islandsAtlas != null;
-		if (flag)
+		if (this.islandsAtlas != null)
 		{
 			this.islandsAtlas.spriteMaterial = null;
 			this.islandsAtlas = null;
 		}
-		bool flag2 = this.islandsGraphics != null;
-		if (flag2)
+		if (this.islandsGraphics != null)
 		{
 			NGUITools.Destroy(this.islandsGraphics);
 		}
@@ -737,8 +689,7 @@ public class Loader : MonoBehaviour
 		// The wall prefab is kept on Custom.custom.homeWall, so the customisation code can reach
 		// it. A missing "Custom_WallInit" key gives "Wall_0".
 		Custom.custom.homeWall.Prefab = NGUITools.AddChild(this.teethWallParent, Resources.Load("Home/Wall/Wall_" + PlayerPrefs.GetInt("Custom_WallInit")) as GameObject);
-		GameObject gameObject = Resources.Load("Background/Teeth/Graphics") as GameObject;
-		this.teethGraphics = NGUITools.AddChild(this.teethParent, gameObject);
+		this.teethGraphics = NGUITools.AddChild(this.teethParent, Resources.Load("Background/Teeth/Graphics") as GameObject);
 		// The shared tools material gets its texture at load time. TeethGraphicsDestroy clears it
 		// so the texture can be unloaded.
 		this.tools.SetTexture("_MainTex", Resources.Load("Background/Teeth/Tools", typeof(Texture2D)) as Texture2D);
@@ -746,8 +697,7 @@ public class Loader : MonoBehaviour
 
 	public void TeethGraphicsDestroy()
 	{
-		bool flag = this.teethGraphics != null;
-		if (flag)
+		if (this.teethGraphics != null)
 		{
 			// The wall is destroyed only when the teeth graphics exist, because both are created
 			// together in TeethGraphics.
@@ -760,14 +710,12 @@ public class Loader : MonoBehaviour
 
 	public void LevelUpGraphics()
 	{
-		GameObject gameObject = Resources.Load("Background/LevelUp/Graphics") as GameObject;
-		this.levelUpGraphics = NGUITools.AddChild(this.levelUpParent, gameObject);
+		this.levelUpGraphics = NGUITools.AddChild(this.levelUpParent, Resources.Load("Background/LevelUp/Graphics") as GameObject);
 	}
 
 	public void LevelUpGraphicsDestroy()
 	{
-		bool flag = this.levelUpGraphics != null;
-		if (flag)
+		if (this.levelUpGraphics != null)
 		{
 			NGUITools.Destroy(this.levelUpGraphics);
 			Resources.UnloadUnusedAssets();

@@ -149,12 +149,12 @@ public class DressingCheeks : MonoBehaviour
             {
                 // Level-locked coin item: 3% of the coin price + 1, truncated. For example, 1000
                 // coins gives 31 gems.
-                priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1);
+                priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1);
             }
             else
             {
                 // Level-locked gem item: 1.5 times its gem price. For example, 20 gives 30.
-                priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+                priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
             }
             IDManager.idManager.checkMoney = "UnlockCustom";
 

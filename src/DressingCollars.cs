@@ -155,13 +155,13 @@ public class DressingCollars : MonoBehaviour
 			{
 				// Skipping a level lock costs 3% of the coin price plus 1 gem, truncated: 1000
 				// coins gives 31 gems.
-				this.priceUnlock = (int)((float)this.priceCoin[DressingCollars.itemOrder] * 0.03f + 1f);
+				this.priceUnlock = (int)(this.priceCoin[DressingCollars.itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// For gem-priced collars the unlock costs 1.5 times the gem price, truncated: 25
 				// gems gives 37.
-				this.priceUnlock = (int)((float)this.priceDiamond[DressingCollars.itemOrder] * 1.5f);
+				this.priceUnlock = (int)(this.priceDiamond[DressingCollars.itemOrder] * 1.5f);
 			}
 			IDManager.idManager.checkMoney = "UnlockCustom";
 			NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -183,7 +183,7 @@ public class DressingCollars : MonoBehaviour
 	{
 		// Top-up price is one gem per 50 missing coins plus 1, truncated: 1200 price with 200
 		// coins gives 21 gems.
-		this.priceUnlock = (int)(((float)this.priceCoin[DressingCollars.itemOrder] - Loader.loader.coins) / 50f + 1f);
+		this.priceUnlock = (int)((this.priceCoin[DressingCollars.itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < this.priceUnlock)
 		{

@@ -222,13 +222,13 @@ public class DressingCostumes : MonoBehaviour
 		{
 			// Level unlock in gems is 3% of the coin price plus one, truncated: 1,000 coins gives
 			// 31 gems.
-			priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1f);
+			priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1f);
 		}
 		else
 		{
 			// Gem-priced items cost one and a half times their gem price to unlock early: 20 gems
 			// gives 30.
-			priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+			priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
 		}
 		IDManager.idManager.checkMoney = "UnlockCustom";
 		NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -248,7 +248,7 @@ public class DressingCostumes : MonoBehaviour
 	{
 		// Fills a coin gap at 50 coins per gem plus one, truncated: a 1,000 coin item with 400
 		// coins owned costs 600/50+1 = 13 gems.
-		priceUnlock = (int)((float)(priceCoin[itemOrder] - Loader.loader.coins) / 50f + 1f);
+		priceUnlock = (int)((priceCoin[itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < priceUnlock)
 		{

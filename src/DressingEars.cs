@@ -140,13 +140,13 @@ public class DressingEars : MonoBehaviour
 			{
 				// Gem price to skip a level lock on a coin item: 3% of the coin price plus one,
 				// truncated. For example, 1000 coins gives (int)(30 + 1) = 31 gems.
-				this.priceUnlock = (int)((float)this.priceCoin[DressingEars.itemOrder] * 0.03f + 1f);
+				this.priceUnlock = (int)(this.priceCoin[DressingEars.itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// Gem-priced items cost one and a half times their gem price to skip the lock. For
 				// example, 20 gems gives 30.
-				this.priceUnlock = (int)((float)this.priceDiamond[DressingEars.itemOrder] * 1.5f);
+				this.priceUnlock = (int)(this.priceDiamond[DressingEars.itemOrder] * 1.5f);
 			}
 			IDManager.idManager.checkMoney = "UnlockCustom";
 			NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -169,7 +169,7 @@ public class DressingEars : MonoBehaviour
 	{
 		// Tops up missing coins at 50 coins per gem, plus one, truncated. For example, price 1200
 		// with 200 coins on hand gives (int)(1000 / 50 + 1) = 21 gems.
-		this.priceUnlock = (int)((float)(this.priceCoin[DressingEars.itemOrder] - Loader.loader.coins) / 50f + 1f);
+		this.priceUnlock = (int)((this.priceCoin[DressingEars.itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < this.priceUnlock)
 		{

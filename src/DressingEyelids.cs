@@ -115,12 +115,12 @@ public class DressingEyelids : MonoBehaviour
 			if (this.priceCoin[DressingEyelids.itemOrder] != 0)
 			{
 				// 3% of the coin price plus one, truncated. For example, 500 coins gives 16 gems.
-				this.priceUnlock = (int)((float)this.priceCoin[DressingEyelids.itemOrder] * 0.03f + 1f);
+				this.priceUnlock = (int)(this.priceCoin[DressingEyelids.itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// 1.5 times the gem price. For example, 10 gives 15.
-				this.priceUnlock = (int)((float)this.priceDiamond[DressingEyelids.itemOrder] * 1.5f);
+				this.priceUnlock = (int)(this.priceDiamond[DressingEyelids.itemOrder] * 1.5f);
 			}
 			IDManager.idManager.checkMoney = "UnlockCustom";
 			NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -141,7 +141,7 @@ public class DressingEyelids : MonoBehaviour
 	public void OpenNoCoinsMenu()
 	{
 		// 50 coins per gem, plus one. For example, 300 short gives 7 gems.
-		this.priceUnlock = (int)((float)(this.priceCoin[DressingEyelids.itemOrder] - Loader.loader.coins) / 50f + 1f);
+		this.priceUnlock = (int)((this.priceCoin[DressingEyelids.itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < this.priceUnlock)
 		{

@@ -140,13 +140,13 @@ public class DressingShoes : MonoBehaviour
 			{
 				// Skipping the level gate costs 3% of the coin price plus 1, truncated. For
 				// example, 1000 coins gives (int)(30 + 1) = 31 diamonds.
-				this.priceUnlock = (int)((float)this.priceCoin[DressingShoes.itemOrder] * 0.03f + 1f);
+				this.priceUnlock = (int)(this.priceCoin[DressingShoes.itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// Diamond-priced items cost 1.5 times their price to skip the gate, truncated. For
 				// example, 25 becomes (int)37.5 = 37.
-				this.priceUnlock = (int)((float)this.priceDiamond[DressingShoes.itemOrder] * 1.5f);
+				this.priceUnlock = (int)(this.priceDiamond[DressingShoes.itemOrder] * 1.5f);
 			}
 			IDManager.idManager.checkMoney = "UnlockCustom";
 			NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -170,7 +170,7 @@ public class DressingShoes : MonoBehaviour
 	{
 		// Each diamond covers 50 missing coins, plus 1, truncated. For example, a price of 1000
 		// with 380 coins gives (int)(620 / 50 + 1) = 13.
-		this.priceUnlock = (int)(((float)this.priceCoin[DressingShoes.itemOrder] - Loader.loader.coins) / 50f + 1f);
+		this.priceUnlock = (int)((this.priceCoin[DressingShoes.itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < this.priceUnlock)
 		{

@@ -114,12 +114,12 @@ public class DressingSkins : MonoBehaviour
 			if (this.priceCoin[DressingSkins.itemOrder] != 0)
 			{
 				// 3% of the coin price plus 1, truncated. For example, 500 gives (int)16 = 16.
-				this.priceUnlock = (int)((float)this.priceCoin[DressingSkins.itemOrder] * 0.03f + 1f);
+				this.priceUnlock = (int)(this.priceCoin[DressingSkins.itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// 1.5 times the diamond price, truncated. For example, 15 gives (int)22.5 = 22.
-				this.priceUnlock = (int)((float)this.priceDiamond[DressingSkins.itemOrder] * 1.5f);
+				this.priceUnlock = (int)(this.priceDiamond[DressingSkins.itemOrder] * 1.5f);
 			}
 			IDManager.idManager.checkMoney = "UnlockCustom";
 			NGUITools.SetActive(Custom.custom.unlockIsland, false);
@@ -140,7 +140,7 @@ public class DressingSkins : MonoBehaviour
 	public void OpenNoCoinsMenu()
 	{
 		// One diamond per 50 missing coins, plus 1. For example, 300 short gives (int)(6 + 1) = 7.
-		this.priceUnlock = (int)(((float)this.priceCoin[DressingSkins.itemOrder] - Loader.loader.coins) / 50f + 1f);
+		this.priceUnlock = (int)((this.priceCoin[DressingSkins.itemOrder] - Loader.loader.coins) / 50f + 1f);
 		IDManager.idManager.checkMoney = "CompleteCustom";
 		if (Loader.loader.diamonds < this.priceUnlock)
 		{

@@ -132,12 +132,12 @@ public class GardenTree : MonoBehaviour
 		{
 			// Level unlock cost for coin items is 3% of the coin price plus one, truncated: 1,000
 			// coins gives 31 gems.
-			priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1f);
+			priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1f);
 		}
 		else
 		{
 			// Gem items cost half again to unlock early: 40 gems gives 60.
-			priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+			priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
 		}
 		IDManager.idManager.checkMoney = "UnlockCustom";
 		NGUITools.SetActive(Custom.custom.unlockIsland, false);

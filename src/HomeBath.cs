@@ -129,12 +129,12 @@ public class HomeBath : MonoBehaviour
 		if (priceCoin[itemOrder] != 0)
 		{
 			// 3% of the coin price plus one, truncated: 500 coins gives 16 gems.
-			priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1f);
+			priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1f);
 		}
 		else
 		{
 			// 1.5 times the gem price, truncated: 25 gems gives 37.
-			priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+			priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
 		}
 		IDManager.idManager.checkMoney = "UnlockCustom";
 		NGUITools.SetActive(Custom.custom.unlockIsland, false);

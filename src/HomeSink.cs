@@ -159,13 +159,13 @@ public class HomeSink : MonoBehaviour
 			{
 				// The early unlock costs 3% of the coin price plus 1 gem, rounded down. For 1000
 				// coins that is 31 gems.
-				priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1f);
+				priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// A gem-priced item costs 1.5 times its gem price to unlock early, rounded down.
 				// For 10 gems that is 15.
-				priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+				priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
 			}
 			
 			IDManager.idManager.checkMoney = "UnlockCustom";

@@ -156,12 +156,12 @@ public class HomeTable : MonoBehaviour
 			if(priceCoin[itemOrder] != 0)
 			{
 				// 3% of the coin price plus 1, rounded down. For 1000 coins that is 31 gems.
-				priceUnlock = (int)((float)priceCoin[itemOrder] * 0.03f + 1f);
+				priceUnlock = (int)(priceCoin[itemOrder] * 0.03f + 1f);
 			}
 			else
 			{
 				// 1.5 times the gem price, rounded down. For 10 gems that is 15.
-				priceUnlock = (int)((float)priceDiamond[itemOrder] * 1.5f);
+				priceUnlock = (int)(priceDiamond[itemOrder] * 1.5f);
 			}
 			
 			IDManager.idManager.checkMoney = "UnlockCustom";

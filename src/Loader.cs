@@ -50,7 +50,7 @@ public class Loader : MonoBehaviour
 			this.particle = NGUITools.AddChild(this.particleParent, Resources.Load("Particles/Particle - " + particleName) as GameObject);
 			// Invoke finds the method by its string name, so renaming DestroyParticle silently
 			// stops the cleanup.
-			base.Invoke("DestroyParticle", 1f);
+			Invoke("DestroyParticle", 1f);
 		}
 	}
 
@@ -67,7 +67,7 @@ public class Loader : MonoBehaviour
 		// The blocking object stays active for 0.5 s. Each call schedules its own disable, so the
 		// first scheduled disable ends the block, even if another call came later.
 		NGUITools.SetActive(this.disableInput, true);
-		base.Invoke("ColliderDisable", 0.5f);
+		Invoke("ColliderDisable", 0.5f);
 	}
 
 	public void ColliderFadeEnable()
@@ -76,7 +76,7 @@ public class Loader : MonoBehaviour
 		// cleared.
 		this.FadeOut(0.5f);
 		NGUITools.SetActive(this.disableInput, true);
-		base.Invoke("ColliderDisable", 0.5f);
+		Invoke("ColliderDisable", 0.5f);
 	}
 
 	private void ColliderDisable()

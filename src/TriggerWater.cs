@@ -13,11 +13,11 @@ public class TriggerWater : MonoBehaviour
         AnimationManager.animationManager.isDrop = true;
         // The name must contain "Left" or "Right"; any other name plays the water without moving
         // the pet.
-        if (base.name.Contains("Left"))
+        if (name.Contains("Left"))
         {
             AnimationManager.animationManager.CharacterPlacementLeft();
         }
-        else if (base.name.Contains("Right"))
+        else if (name.Contains("Right"))
         {
             AnimationManager.animationManager.CharacterPlacementRight();
         }

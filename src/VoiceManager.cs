@@ -76,7 +76,7 @@ public class VoiceManager : MonoBehaviour
             // scheduling, so the loop ends on its own.
             if (!base.IsInvoking("Caresse"))
             {
-                base.Invoke("Caresse", this.caresseClip.length);
+                Invoke("Caresse", this.caresseClip.length);
             }
         }
     }
@@ -125,7 +125,7 @@ public class VoiceManager : MonoBehaviour
         }
         if (!base.IsInvoking("Sleeping"))
         {
-            base.Invoke("Sleeping", this.sleepingClip.length);
+            Invoke("Sleeping", this.sleepingClip.length);
         }
     }
 

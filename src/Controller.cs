@@ -393,11 +393,11 @@ public class Controller : MonoBehaviour
 
     public static void CheckSubscription()
     {
-        SubscriptionInfo subInfoDict = InAppPurchasing.GetSubscriptionInfo(IAPSubscription);
+        SubscriptionInfo subscriptionInfo = InAppPurchasing.GetSubscriptionInfo(IAPSubscription);
 
-        if (subInfoDict != null)
+        if (subscriptionInfo != null)
         {
-            if (subInfoDict.isCancelled() == Result.True || subInfoDict.isAutoRenewing() == Result.False)
+            if (subscriptionInfo.isCancelled() == Result.True || subscriptionInfo.isAutoRenewing() == Result.False)
             {
                 isCancelled = true;
             }
@@ -406,7 +406,7 @@ public class Controller : MonoBehaviour
                 isCancelled = false;
             }
 
-            if (subInfoDict.isSubscribed() == Result.True)
+            if (subscriptionInfo.isSubscribed() == Result.True)
             {
                 isSubscriptionEnable = true;
             }

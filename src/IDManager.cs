@@ -460,9 +460,9 @@ public class IDManager : MonoBehaviour
 			TimeSpan timeInterval = TimeSpan.FromSeconds(timer);
 			// Only minutes and seconds are shown. This is enough because the timer never starts
 			// above 1800 (30:00), so TimeSpan.Minutes never wraps at an hour.
-			string timerTest = string.Format("{0:D2}:{1:D2}", timeInterval.Minutes, timeInterval.Seconds);
-			offerTimer.text = timerTest;
-			offerTimerAlwaysVisible.text = timerTest;
+			string timerText = string.Format("{0:D2}:{1:D2}", timeInterval.Minutes, timeInterval.Seconds);
+			offerTimer.text = timerText;
+			offerTimerAlwaysVisible.text = timerText;
 		}
 		else
 		{

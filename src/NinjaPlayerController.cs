@@ -41,8 +41,8 @@ public class NinjaPlayerController : MonoBehaviour {
         ActiveAnimation.Play(gameOver, AnimationOrTween.Direction.Forward);
         ActiveAnimation.Play(player, AnimationOrTween.Direction.Forward);
         // Drops five times the camera's orthographic size, enough to leave the view.
-        float height = transform.position.y - (Camera.main.orthographicSize * 5);
-        transform.DOMoveY(height, 1, false).OnComplete(GameOver);
+        float fallY = transform.position.y - (Camera.main.orthographicSize * 5);
+        transform.DOMoveY(fallY, 1, false).OnComplete(GameOver);
         
     }
 
@@ -89,11 +89,11 @@ public class NinjaPlayerController : MonoBehaviour {
     void AliveCheck() {
       
         if (!isGameOver) {
-            GameObject collider = standSpawner.nextStand;
+            GameObject nextStand = standSpawner.nextStand;
 
-            BoxCollider2D coll = collider.GetComponent<BoxCollider2D>();
-            float leftBorder = collider.transform.position.x - coll.bounds.size.x / 2;
-            float rightBorder = collider.transform.position.x + coll.bounds.size.x / 2;
+            BoxCollider2D coll = nextStand.GetComponent<BoxCollider2D>();
+            float leftBorder = nextStand.transform.position.x - coll.bounds.size.x / 2;
+            float rightBorder = nextStand.transform.position.x + coll.bounds.size.x / 2;
 
             // Landing counts only strictly inside the next stand's collider bounds and while
             // upright.

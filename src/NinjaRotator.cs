@@ -23,8 +23,8 @@ public class NinjaRotator : MonoBehaviour {
     public void Reset()
     {
         // Uses the collider's local size, so a scaled stand would put the pivot at the wrong edge.
-        float width = startPos.position.x + stand.GetComponent<BoxCollider2D>().size.x / 2;
-        transform.position = new Vector3(width, transform.position.y, transform.position.z);
+        float edge = startPos.position.x + stand.GetComponent<BoxCollider2D>().size.x / 2;
+        transform.position = new Vector3(edge, transform.position.y, transform.position.z);
     }
 
     public void Rotate() {

@@ -10,8 +10,8 @@ public class TriggerParticleShower : MonoBehaviour {
     {
         // The list is filled by the call and written back afterwards; changes to the copies matter
         // only through SetTriggerParticles.
-        int numEnter = bubble.GetTriggerParticles(ParticleSystemTriggerEventType.Inside, inside);
-        for (int i = 0; i < numEnter; i++)
+        int numInside = bubble.GetTriggerParticles(ParticleSystemTriggerEventType.Inside, inside);
+        for (int i = 0; i < numInside; i++)
         {
             // About 1 in 25 particles inside the volume get a random smaller size each trigger
             // callback, so bubbles shrink unevenly.

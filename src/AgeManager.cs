@@ -78,7 +78,7 @@ public class AgeManager : MonoBehaviour
     {
         // can be null if the selection is between two items, either because the selection is at the end or the middle of the animation
         if (CenteredItem != null && !CenteredItem.name.Contains("-"))
-            currentAge = int.Parse(CenteredItem.name.ToString());
+            currentAge = int.Parse(CenteredItem.name);
         else
             currentAge = 0;
     }

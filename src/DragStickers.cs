@@ -11,7 +11,7 @@ public class DragStickers : MonoBehaviour
 
     void Start()
     {
-        stickerName = name.ToString();
+        stickerName = name;
         stickerName = stickerName.Replace("Sticker", "").Replace("Album", "");
 
         // A name like "Album2_Sticker5" becomes "2_5", which gives album 2 and sticker 5.

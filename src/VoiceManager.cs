@@ -74,7 +74,7 @@ public class VoiceManager : MonoBehaviour
             this.character.Play();
             // If the source becomes inactive, the next call skips both the play and the
             // scheduling, so the loop ends on its own.
-            if (!base.IsInvoking("Caresse"))
+            if (!IsInvoking("Caresse"))
             {
                 Invoke("Caresse", this.caresseClip.length);
             }
@@ -107,7 +107,7 @@ public class VoiceManager : MonoBehaviour
     {
         if (this.character.clip == this.caresseClip)
         {
-            base.CancelInvoke("Caresse");
+            CancelInvoke("Caresse");
             this.character.clip = null;
         }
     }
@@ -123,7 +123,7 @@ public class VoiceManager : MonoBehaviour
             this.character.clip = this.sleepingClip;
             this.character.Play();
         }
-        if (!base.IsInvoking("Sleeping"))
+        if (!IsInvoking("Sleeping"))
         {
             Invoke("Sleeping", this.sleepingClip.length);
         }
@@ -137,7 +137,7 @@ public class VoiceManager : MonoBehaviour
     {
         if (this.character.clip == this.sleepingClip)
         {
-            base.CancelInvoke("Sleeping");
+            CancelInvoke("Sleeping");
             this.character.clip = null;
         }
     }
@@ -295,7 +295,7 @@ public class VoiceManager : MonoBehaviour
                 break;
             }
             this.character.Play();
-            base.CancelInvoke("Sleeping");
+            CancelInvoke("Sleeping");
         }
     }
 

@@ -300,18 +300,16 @@ public class GardenBush : MonoBehaviour
 			}
 			
 			Custom.custom.priceLabel.enabled = true;
-			
-			if(levelBoost[itemOrder] == 0 && !Custom.custom.levelBoostAnimation.isPlaying) {
-				
-				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
-				
-			}
 			NGUITools.SetActive(Custom.custom.purchaseButton, true);
 			
 			if(levelBoost[itemOrder] != 0) {
 				
 				NGUITools.SetActive(Custom.custom.levelBoostMenu, true);
 				Custom.custom.levelBoostLabel.text = "+" + levelBoost[itemOrder];
+				
+			} else if(!Custom.custom.levelBoostAnimation.isPlaying) {
+				
+				NGUITools.SetActive(Custom.custom.levelBoostMenu, false);
 				
 			}
 			

@@ -353,14 +353,12 @@ public class TutoManager : MonoBehaviour {
 	}
 
 	public void TutoShowerBath () {
-		// If the pet is already clean, the shower hint is skipped and the sponge hint is hidden;
-		// the wash's DisableTutoShowerBath already leads on to the drag-out step.
+		// If the pet is already clean, the shower hint is skipped; the wash's DisableTutoShowerBath
+		// already leads on to the drag-out step.
+		NGUITools.SetActive(tutoSpongeBath, false);
 		if(DirtManager.dirt.isDirt){
 			NGUITools.SetActive(Loader.loader.disableInput, false);
 			NGUITools.SetActive(tutoShowerBath, true);
-			NGUITools.SetActive(tutoSpongeBath, false);
-		} else {
-			NGUITools.SetActive(tutoSpongeBath, false);
 		}
 	}
 

@@ -1399,15 +1399,14 @@ public class IDManager : MonoBehaviour
 	{
 		checkMoney = "MarketFood";
 		custom.InitMarket();
-		// Warnings show only for an unlocked island. The second price is checked only when the
-		// first is affordable.
+		// Warnings show only for an unlocked island. Each price is checked on its own.
 		if (PlayerPrefs.GetInt("Island" + MarketFood.islandOrder) == 1)
 		{
 			if (loader.coins < int.Parse(Custom.custom.marketPrice1.text))
 			{
 				SetActive(Custom.custom.marketNoCoin1, true);
 			}
-			else if (loader.coins < int.Parse(Custom.custom.marketPrice2.text))
+			if (loader.coins < int.Parse(Custom.custom.marketPrice2.text))
 			{
 				SetActive(Custom.custom.marketNoCoin2, true);
 			}

@@ -99,6 +99,7 @@ public class IslandManager : MonoBehaviour
             NGUITools.SetActive(Custom.custom.marketLocked, false);
             Loader.loader.MarketIslandGraphicsDestroy();
             Loader.loader.MarketIslandGraphics();
+            IDManager.idManager.MarketFoodCheckMoney();
             Loader.loader.LoadParticle("Purchase");
             NotifsManager.notifs.IslandsNotifs();
         }

@@ -55,7 +55,7 @@ public class Trophy : MonoBehaviour {
 			{
 				GameServices.UnlockAchievement("islands");
 			}
-			if(PlayerPrefs.GetInt("PlantsSowed") >= 5)
+			if(PlayerPrefs.GetInt("plantsSowed") >= 5)
 			{
 				GameServices.UnlockAchievement("plants");
 			}

@@ -17,7 +17,7 @@ public class FrogTests
 	}
 
 	/// <summary>Taps an untapped white or other tile of the board through the host.</summary>
-	void Tap(bool white)
+	internal void Tap(bool white)
 	{
 		List<FrogBlock> tiles = Engine.Behaviours.OfType<FrogBlock>().Where(b => b.gameObject.activeInHierarchy).ToList();
 		FrogBlock tile = tiles.First(b => b.isWhite == white && !tapped.Contains(b));

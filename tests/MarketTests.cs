@@ -38,6 +38,30 @@ public class MarketTests
 	}
 
 	[Fact]
+	public void MissingCoinsSowingsAndAMetChallengeAreShown()
+	{
+		// 30 coins buy neither of island 1's foods (50, 100), nor island 2's once unlocked from its page.
+		Start(("Coins", 30), ("Island1", 1), ("Tickets", 1));
+		Custom custom = TestGame.Get<Custom>();
+		Run("call Custom.CreateHome", "call MarketFood.Init");
+		Assert.True(custom.marketNoCoin1.activeSelf && custom.marketNoCoin2.activeSelf);
+		Run("call MarketFood.Next", "call MarketFood.OpenUnlockMenu", "call IslandManager.IslandUnlock");
+		Assert.True(custom.marketNoCoin1.activeSelf && custom.marketNoCoin2.activeSelf);
+		// Five sowings unlock "plants".
+		Start(("Coins", 1000), ("Plant1", 1), ("TutoPlant", 1));
+		Run("call PlantManager.PlantInit", "call PlantManager.Plant1", "call PlantManager.Plant2", "call PlantManager.Plant3", "call PlantManager.Plant4",
+			"call PlantManager.Plant5", "call IDManager.Connect", "wait 0.1", "call Trophy.Reussites");
+		Assert.Equal(100.0, EasyMobile.GameServices.achievements["plants"]);
+		// A challenge met in a game, with the day's spin used, raises the TV badge back home.
+		Start(("WheelCount", 1), ("Challenge_Index", 0), ("Challenge_Timer", 36000));
+		Run("call Loader.GameFrog", "wait 3");
+		FrogTests frog = new FrogTests();
+		for (int i = 0; i < 3; i++) frog.Tap(true);
+		Run("call LoaderGame.Quit", "wait 1");
+		Assert.True(NotifsTv.notifs.activeSelf);
+	}
+
+	[Fact]
 	public void EachMarketPageChargesItsOwnIslandsPrices()
 	{
 		Start(("Coins", 110), ("Island1", 1), ("Island2", 1));

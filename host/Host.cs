@@ -170,6 +170,7 @@ public static class Host
 	{
 		if (v is UILabel label) { if (label != null) lines.Add(name + ": \"" + label.text + "\""); }
 		else if (v is GameObject g) { if (g != null) lines.Add(name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position); }
+		else if (v is Material m) { if (m != null) lines.Add(name + ": texture " + (m.GetTexture("_MainTex")?.name ?? "none")); }
 		else if (v is int || v is float || v is bool || v is string) lines.Add(name + " = " + System.Convert.ToString(v, CultureInfo.InvariantCulture));
 	}
 }

@@ -549,7 +549,7 @@ public class AlbumManager : MonoBehaviour
             {
                 Loader.loader.PreviewGraphics("Skins");
                 PlayerPrefs.SetInt("Notifs_Skins", 1);
-                PlayerPrefs.SetInt("Notifs_Dressing", PlayerPrefs.GetInt("Notifs_Dressing") - 1);
+                PlayerPrefs.SetInt("Notifs_Dressing", PlayerPrefs.GetInt("Notifs_Dressing") + 1);
             }
 
             NGUITools.SetActive(bonusMissionMenu, true);

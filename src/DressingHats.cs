@@ -386,14 +386,9 @@ public GameObject parent;
 					NGUITools.SetActive(Custom.custom.levelRequiredButton, true);
 				}
 
-				// The "new" badge is only ever switched on here, never switched off inside the
-				// inner check, so it stays on from an earlier item when the sticker is missing.
-				if (PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 1 && PlayerPrefs.GetInt("Notifs_Hats" + itemOrder) == 1)
+				if (PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 1 && PlayerPrefs.GetInt("Notifs_Hats" + itemOrder) == 1 && (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0))
 				{
-					if (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0)
-					{
-						NGUITools.SetActive(Custom.custom.itemNew, true);
-					}
+					NGUITools.SetActive(Custom.custom.itemNew, true);
 				}
 				else
 				{
@@ -414,12 +409,9 @@ public GameObject parent;
 					Custom.custom.levelRequiredLabel.text = levelRequired[itemOrder].ToString();
 				}
 
-				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] && PlayerPrefs.GetInt("Notifs_Hats" + itemOrder) == 1)
+				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] && PlayerPrefs.GetInt("Notifs_Hats" + itemOrder) == 1 && (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0))
 				{
-					if(PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0)
-					{
-						NGUITools.SetActive(Custom.custom.itemNew, true);
-					}
+					NGUITools.SetActive(Custom.custom.itemNew, true);
 				}
 				else
 				{

@@ -323,14 +323,9 @@ void Awake()
 					NGUITools.SetActive(Custom.custom.levelRequiredButton, true);
 				}
 				
-				// The "new" badge is turned on only inside this check and is never turned off
-				// inside it.
-				if (PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 1 && PlayerPrefs.GetInt("Notifs_Lips" + itemOrder) == 1)
+				if (PlayerPrefs.GetInt("Island" + islandRequired[itemOrder]) == 1 && PlayerPrefs.GetInt("Notifs_Lips" + itemOrder) == 1 && (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0))
 				{
-					if (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0)
-					{
-						NGUITools.SetActive(Custom.custom.itemNew, true);
-					}
+					NGUITools.SetActive(Custom.custom.itemNew, true);
 				}
 				else
 				{
@@ -349,12 +344,9 @@ void Awake()
 					Custom.custom.levelRequiredLabel.text = levelRequired[itemOrder].ToString();
 				}
 				
-				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] && PlayerPrefs.GetInt("Notifs_Lips" + itemOrder) == 1)
+				if(int.Parse(Loader.loader.levelCurrentLabel.text) >= levelRequired[itemOrder] && PlayerPrefs.GetInt("Notifs_Lips" + itemOrder) == 1 && (PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0))
 				{
-					if(PlayerPrefs.GetInt("Sticker" + surprise[itemOrder]) == 1 || surprise[itemOrder] == 0)
-					{
-						NGUITools.SetActive(Custom.custom.itemNew, true);
-					}
+					NGUITools.SetActive(Custom.custom.itemNew, true);
 				}
 				else
 				{

@@ -424,9 +424,8 @@ public class NotifsManager : MonoBehaviour
 	{
 		if (NotifsTeeth.notifs != null && !TutoManager.tuto.isTutoEnable)
 		{
-			// Any dirt timer above 18000, or a Notifs_MakeUp value of exactly 1, raises the teeth
-			// badge. A higher make-up count does not.
-			if (PlayerPrefs.GetFloat("UpperTeethDirt_Time") > 18000 || PlayerPrefs.GetFloat("LowerTeethDirt_Time") > 18000 || PlayerPrefs.GetFloat("TeethLaserDirt_Time") > 18000 || PlayerPrefs.GetInt("Notifs_MakeUp") == 1)
+			// Any dirt timer above 18000, or a Notifs_MakeUp count above 0, raises the teeth badge.
+			if (PlayerPrefs.GetFloat("UpperTeethDirt_Time") > 18000 || PlayerPrefs.GetFloat("LowerTeethDirt_Time") > 18000 || PlayerPrefs.GetFloat("TeethLaserDirt_Time") > 18000 || PlayerPrefs.GetInt("Notifs_MakeUp") > 0)
 			{
 				NGUITools.SetActive(NotifsTeeth.notifs, true);
 			}

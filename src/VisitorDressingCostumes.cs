@@ -46,8 +46,8 @@ public class VisitorDressingCostumes : MonoBehaviour
 			VisitorCharacterManager.characterManager.shoes.SetTexture ("_MainTex", Resources.Load ("Character/Costumes/Shoes/Costumes_" + randomCharacter, typeof(Texture2D)) as Texture2D);
 		}
 		if (collars [randomCharacter] && VisitorDressingCollars.isCostumes) {
-			NGUITools.AddChild (VisitorCustom.custom.dressingCollars.parent, Resources.Load ("Character/Collars/Collars_" + randomCharacter) as GameObject);
-			VisitorCharacterManager.characterManager.collar.SetTexture ("_MainTex", Resources.Load ("Character/Collars/Textures/Collars_" + randomCharacter, typeof(Texture2D)) as Texture2D);
+			NGUITools.AddChild (VisitorCustom.custom.dressingCollars.parent, Resources.Load ("Character/Costumes/Collars/Costumes_" + randomCharacter) as GameObject);
+			VisitorCharacterManager.characterManager.collar.SetTexture ("_MainTex", Resources.Load ("Character/Costumes/Collars/Textures/Costumes_" + randomCharacter, typeof(Texture2D)) as Texture2D);
 		}
 		
 		if (glasses [randomCharacter] && VisitorDressingGlasses.isCostumes) {

@@ -173,14 +173,18 @@ public class MarketTests
 	}
 
 	[Fact]
-	public void ARareStickerCompletesAlbumTwoAndItPays()
+	public void ARareStickerCompletesAlbumTwoAndTheWaitingRewardsCount()
 	{
-		Start(("Diamonds", 0), ("StickersRare_Won", 1), ("Album2_Sticker1", 2));
+		// Two make-up rewards waiting raise the teeth badge, the way into make-up.
+		Start(("Diamonds", 0), ("StickersRare_Won", 1), ("Album2_Sticker1", 2), ("Notifs_MakeUp", 2));
+		Assert.True(NotifsTeeth.notifs.activeSelf);
 		Run("call AlbumManager.Init", "call AlbumManager.GiveSticker", "wait 1", "call AlbumManager.DestroyTemporaryStickers", "call AlbumManager.Init",
 			"call DragStickers.OnPress true", "call StickersTrigger@Album2_Sticker2.OnDragOver Album2_Sticker2",
 			"call UIDragDropItem@Album2_Sticker2.StopDragging Album2/Album2_Sticker2", "call DragStickers.OnPress false",
 			"call StickersTrigger@Album2_Sticker2.OnDrop Album2_Sticker2", "wait 1.1");
 		Assert.Equal((2, 20, 1), (Int("Album2_Sticker2"), Int("Diamonds"), Int("Album2_Bonus")));
+		// Album 2's reward is a skin: one more for the dressing badge.
+		Assert.Equal((1, 1), (Int("Notifs_Skins"), Int("Notifs_Dressing")));
 	}
 
 	[Fact]

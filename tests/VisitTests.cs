@@ -39,6 +39,7 @@ public class VisitTests
 	[Fact]
 	public void VisitDrawsAPetFromTheUnlockedIslandsAndLevels()
 	{
+		int costumeCollars = 0;
 		for (int visit = 0; visit < 30; visit++)
 		{
 			StartFresh(TwoIslands);
@@ -57,6 +58,14 @@ public class VisitTests
 			AssertAllowed<VisitorDressingCollars>(VisitorDressingCollars.randomCharacter);
 			AssertAllowed<VisitorDressingEars>(VisitorDressingEars.randomCharacter);
 			AssertAllowed<VisitorDressingShoes>(VisitorDressingShoes.randomCharacter);
+			// A costume's collar is the costume's own, as every other costume piece.
+			int costume = VisitorDressingCostumes.randomCharacter;
+			if (VisitorDressingCollars.isCostumes && TestGame.Get<VisitorDressingCostumes>().collars[costume])
+			{
+				Assert.Equal("Costumes_" + costume, VisitorCharacterManager.characterManager.collar.GetTexture("_MainTex").name);
+				Assert.Equal("Costumes_" + costume, TestGame.Get<VisitorCustom>().dressingCollars.parent.transform.GetChild(0).name);
+				costumeCollars++;
+			}
 			AssertAllowed<VisitorHomeWall>(VisitorHomeWall.random);
 			AssertAllowed<VisitorHomeTv>(VisitorHomeTv.random);
 			AssertAllowed<VisitorHomeBath>(VisitorHomeBath.random);
@@ -67,6 +76,7 @@ public class VisitTests
 			Assert.Contains(TestGame.Get<AnimalAnimator>().name, new[] { "Animal_1", "Animal_2" });
 			Assert.Contains(TestGame.Get<PlantItem>().name, new[] { "Plant_1", "Plant_2" });
 		}
+		Assert.True(costumeCollars > 0);
 	}
 
 	[Fact]

@@ -94,9 +94,9 @@ public class TravelManager : MonoBehaviour
 		if(timer>0)
 		{
 			timer-=10;
-			// Steps are 10 s, so the value is saved only on every other tick, when it is a
-			// multiple of 20.
-			if(timer%20==0)
+			// Steps are 10 s, so the value is saved on every other tick, whatever the time away
+			// left it at.
+			if((timer/10)%2==0)
 			{
 				PlayerPrefs.SetInt("Travel_Timer",timer);
 			}

@@ -224,6 +224,15 @@ public class LevelsTests
 	}
 
 	[Fact]
+	public void TheTravelCountdownIsSavedWhilePlayingFromAnyTimeAway()
+	{
+		Start(("TravelCount", 2), ("Travel_Timer", 18000), ("Time_Quit", TestGame.Ago(5)));
+		TestGame.Run("wait 30");
+		int timer = (int)System.TimeSpan.Parse(TestGame.Get<TravelManager>().travelTimer.text).TotalSeconds;
+		Assert.InRange(Pref("Travel_Timer"), timer, timer + 10);
+	}
+
+	[Fact]
 	public void AFreeTripShowsNoWarningOnASecondStartWithinTheCountdown()
 	{
 		Start(("TravelCount", 0), ("Travel_Timer", 10000), ("Diamonds", 0), ("Time_Quit", TestGame.Ago(100)));
